@@ -1,0 +1,7 @@
+public enum MyOptionStatesEnum
+{
+	NONSELECTED,
+	SELECTED,
+	HINT_SHOW_LETTER,
+	HINT_REMOVE_LETTER
+}

@@ -1,0 +1,22 @@
+public enum MyScreensEnum
+{
+	Empty,
+	SplashScreen,
+	StartScreen,
+	ChooseCategoryScreen,
+	ChooseStageScreen,
+	ChooseLevelScreen,
+	PlayScreen,
+	InAppAdScreen,
+	CoinShopDialogBox,
+	DailyFreeCoinDialogBox,
+	HintDialogBox,
+	MessageDialogBox,
+	AboutDialogBox,
+	EndLevelDialogBox,
+	EndStageDialogBox,
+	EndCategoryDialogBox,
+	EndGameDialogBox,
+	SelectLanguageDialogBox,
+	ExitDialogBox
+}
