@@ -1,0 +1,105 @@
+// Stand-in for the Tapjoy Unity plugin (TapjoyUnity.Tapjoy, TapjoyUnity.TJPlacement).
+// A plain stand-in written from the game's calls (MyTapjoyManager). Connect succeeds at once.
+// Balance holds the currency earned on the offer wall: 0 unless something (a test) sets it.
+// A requested placement has content at once and raises TJPlacement.OnContentReady.
+// No video is ever played: ShowContent only prints, so OnVideoStart, OnVideoError and
+// OnVideoComplete are never raised (raising them inside ShowContent would run before the
+// game's own code after ShowContent, a timing a real video never has).
+// Events below that the stand-in never raises are kept because the game subscribes to them.
+#pragma warning disable 0067
+
+using System;
+
+namespace TapjoyUnity
+{
+	public static class Tapjoy
+	{
+		private const string CurrencyName = "coins";
+
+		// Currency earned on the offer wall and not yet spent.
+		public static int Balance;
+
+		private static bool connected;
+
+		public static event Action OnConnectSuccess;
+		public static event Action<string, int> OnGetCurrencyBalanceResponse;
+		public static event Action OnVideoStart;
+		public static event Action<string> OnVideoError;
+		public static event Action OnVideoComplete;
+
+		public static bool IsConnected
+		{
+			get { return connected; }
+		}
+
+		public static void Connect()
+		{
+			UnityEngine.Debug.Log("[Tapjoy] Connect");
+			connected = true;
+			OnConnectSuccess?.Invoke();
+		}
+
+		public static void GetCurrencyBalance()
+		{
+			UnityEngine.Debug.Log("[Tapjoy] GetCurrencyBalance " + CurrencyName + " " + Balance);
+			OnGetCurrencyBalanceResponse?.Invoke(CurrencyName, Balance);
+		}
+
+		public static void SpendCurrency(int amount)
+		{
+			Balance -= amount;
+			UnityEngine.Debug.Log("[Tapjoy] SpendCurrency " + amount + " balance " + Balance);
+		}
+
+		public static void ShowOffers()
+		{
+			UnityEngine.Debug.Log("[Tapjoy] ShowOffers");
+		}
+	}
+
+	public class TJPlacement
+	{
+		private readonly string name;
+		private bool requested;
+
+		public static event Action<TJPlacement> OnContentReady;
+
+		private TJPlacement(string name)
+		{
+			this.name = name;
+		}
+
+		public static TJPlacement CreatePlacement(string name)
+		{
+			UnityEngine.Debug.Log("[Tapjoy] CreatePlacement " + name);
+			return new TJPlacement(name);
+		}
+
+		public string GetName()
+		{
+			return name;
+		}
+
+		public void RequestContent()
+		{
+			UnityEngine.Debug.Log("[Tapjoy] RequestContent " + name);
+			requested = true;
+			OnContentReady?.Invoke(this);
+		}
+
+		public bool IsContentAvailable()
+		{
+			return requested;
+		}
+
+		public bool IsContentReady()
+		{
+			return requested;
+		}
+
+		public void ShowContent()
+		{
+			UnityEngine.Debug.Log("[Tapjoy] ShowContent " + name);
+		}
+	}
+}

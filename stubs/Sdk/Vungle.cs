@@ -1,0 +1,55 @@
+// Stand-in for the Vungle Android plugin (VungleAndroid, VungleAndroidManager).
+// A plain stand-in written from the game's calls (MyVungleManager). After init a video is
+// available (init raises onCachedAdAvailableEvent); playAd prints and at once raises
+// onAdStartEvent, onVideoViewEvent(30, 30) and onAdEndEvent. Before init playAd only prints.
+using System;
+
+public static class VungleAndroid
+{
+	private const double VideoLength = 30.0;
+
+	private static bool initialized;
+
+	public static void init(string appId)
+	{
+		UnityEngine.Debug.Log("[Vungle] init " + appId);
+		initialized = true;
+		VungleAndroidManager.RaiseCachedAdAvailable();
+	}
+
+	public static bool isVideoAvailable()
+	{
+		return initialized;
+	}
+
+	public static void playAd(bool incentivized, string user)
+	{
+		if (!initialized)
+		{
+			UnityEngine.Debug.Log("[Vungle] playAd incentivized=" + incentivized + " user=" + user + " -> no video");
+			return;
+		}
+		UnityEngine.Debug.Log("[Vungle] playAd incentivized=" + incentivized + " user=" + user);
+		VungleAndroidManager.RaisePlayed(VideoLength, VideoLength);
+	}
+}
+
+public static class VungleAndroidManager
+{
+	public static event Action onAdStartEvent;
+	public static event Action onAdEndEvent;
+	public static event Action onCachedAdAvailableEvent;
+	public static event Action<double, double> onVideoViewEvent;
+
+	internal static void RaiseCachedAdAvailable()
+	{
+		onCachedAdAvailableEvent?.Invoke();
+	}
+
+	internal static void RaisePlayed(double watched, double length)
+	{
+		onAdStartEvent?.Invoke();
+		onVideoViewEvent?.Invoke(watched, length);
+		onAdEndEvent?.Invoke();
+	}
+}
