@@ -1,0 +1,1 @@
+Quiz de Banderas|Adivina el pais por su bandera.<br>Cientos de niveles.|app1.png|market://details?id=com.example.quiztwo|Palabras Ocultas|Encuentra las palabras escondidas.<br>Juego de letras.|app2.png|market://details?id=com.example.wordhunt|Sumas Rapidas|Resuelve cuentas contra el reloj.|app3.png|market://details?id=com.example.mathrush
