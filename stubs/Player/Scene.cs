@@ -396,22 +396,39 @@ public static class Scene
 				continue;
 			}
 			text.AppendLine("[" + screen.name + "]");
+			MyQuestionManager question = screen.GetComponent<MyPlayScreenManager>() == null ? null : screen.GetComponent<MyPlayScreenManager>().QuestionManager;
+			if (question != null)
+			{
+				text.AppendLine("  answer: " + string.Join(" ", question.optionsInAnswer_Texts.Select(c => c.Length == 0 ? "_" : c).ToArray()));
+			}
 			foreach (Transform t in screen.GetComponentsInChildren<Transform>())
 			{
 				UILabel label = t.GetComponent<UILabel>();
 				UIEventListener listener = t.GetComponent<UIEventListener>();
 				UIButton button = t.GetComponent<UIButton>();
-				if (label != null && label.enabled)
+				if (!Visible(t))
+				{
+					continue;
+				}
+				if (label != null && label.enabled && label.text.Length > 0)
 				{
 					text.AppendLine("  " + PathOf(t) + ": " + label.text.Replace("\n", "\\n"));
 				}
-				if (listener != null && listener.onClick != null && (button == null || button.isEnabled) && t.localScale != Vector3.zero)
+				if (listener != null && listener.onClick != null && (button == null || button.isEnabled))
 				{
 					text.AppendLine("  tap " + PathOf(t));
 				}
 			}
 		}
 		return text.ToString();
+	}
+
+	/// <summary>
+	/// Shrunk to nothing, as a removed letter or an unused option is, it cannot be seen.
+	/// </summary>
+	static bool Visible(Transform t)
+	{
+		return t == null || (t.localScale != Vector3.zero && Visible(t.parent));
 	}
 
 	static string PathOf(Transform t)
