@@ -412,7 +412,7 @@ public static class Scene
 				}
 				if (label != null && label.enabled && label.text.Length > 0)
 				{
-					text.AppendLine("  " + PathOf(t) + ": " + label.text.Replace("\n", "\\n"));
+					text.AppendLine("  " + PathOf(t) + ": " + label.text.Replace("\n", "\\n") + (label.trueTypeFont == null ? string.Empty : "  (font " + label.trueTypeFont.name + ")"));
 				}
 				if (listener != null && listener.onClick != null && (button == null || button.isEnabled))
 				{
