@@ -414,6 +414,16 @@ public static class Scene
 				{
 					text.AppendLine("  " + PathOf(t) + ": " + label.text.Replace("\n", "\\n") + (label.trueTypeFont == null ? string.Empty : "  (font " + label.trueTypeFont.name + ")"));
 				}
+				UISprite sprite = t.GetComponent<UISprite>();
+				if (sprite != null && sprite.enabled)
+				{
+					text.AppendLine("  " + PathOf(t) + ": shown");
+				}
+				UITexture image = t.GetComponent<UITexture>();
+				if (image != null && image.mainTexture != null)
+				{
+					text.AppendLine("  " + PathOf(t) + ": image " + image.mainTexture.name);
+				}
 				if (listener != null && listener.onClick != null && (button == null || button.isEnabled))
 				{
 					text.AppendLine("  tap " + PathOf(t));
