@@ -53,6 +53,7 @@ public static class Program
 				case "pause":
 				case "resume":
 					Engine.SendPause(words[0] == "pause");
+					Engine.Run(1f);
 					break;
 				case "show":
 					Engine.Print(Scene.Show());
