@@ -415,6 +415,6 @@ namespace UnityEngine
 
 		public bool isDone { get { return true; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public Texture2D texture { get { return Texture2D.FromPng(url.Substring(url.LastIndexOf('/') + 1), bytes); } }
+		public Texture2D texture { get { return Texture2D.FromPng(url, bytes); } }
 	}
 }
