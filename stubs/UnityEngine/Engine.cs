@@ -26,7 +26,6 @@ namespace UnityEngine
 		static List<Object> toDestroy = new List<Object>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static bool loaded;
-		internal static bool endOfFrame;
 		internal static float time;
 		internal static int frame;
 		static int backFrame = -1;
@@ -100,9 +99,7 @@ namespace UnityEngine
 				Call(b, "Update");
 			}
 			StepCoroutines(false);
-			endOfFrame = true;
 			StepCoroutines(true);
-			endOfFrame = false;
 			DestroyPending();
 		}
 

@@ -70,11 +70,6 @@ namespace UnityEngine
 			return Engine.LiveObjects<T>().ToArray();
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return Instantiate(original, null);
-		}
-
 		/// <summary>
 		/// Copies the object's whole hierarchy with its components and field values; a field that
 		/// points inside the original points inside the copy.
@@ -102,10 +97,6 @@ namespace UnityEngine
 			this.name = name;
 			objectTransform = new Transform();
 			Attach(objectTransform);
-		}
-
-		public GameObject() : this("New Game Object")
-		{
 		}
 
 		public Transform transform { get { return objectTransform; } }
