@@ -107,7 +107,7 @@ public class MyStartScreenManager : MonoBehaviour {
 
 		int coins = MyPlayerPrefsManager.loadCoin();
 
-		myDateTimeString = System.DateTime.Now.ToString(dateFormat);
+		myDateTimeString = System.DateTime.Now.ToString(dateFormat, System.Globalization.CultureInfo.InvariantCulture);
 		myDateTime = System.DateTime.ParseExact(myDateTimeString, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
 
 		auxDateTimeString = MyPlayerPrefsManager.loadLastFreeCoinDateTime();

@@ -49,17 +49,29 @@ public class StartTests
 		}
 	}
 
-	[Fact]
-	public void DailyCoinsDialogShowsThirtyAndCloses()
+	[Theory]
+	[InlineData("")]
+	[InlineData("es-ES")]
+	public void DailyCoinsDialogShowsThirtyAndCloses(string culture)
 	{
-		using (Play p = new Play())
+		CultureInfo before = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo(culture);
+		try
 		{
-			Assert.True(Play.IsOpen("DailyFreeCoinDialogBox"));
-			Assert.Equal("+30", Play.Text("/UI Root/Camera/DailyFreeCoinDialogBox/LabelFreeCoin"));
-			Assert.True(p.Printed("Sound: SoundDailyFreeCoin"));
-			p.Click(Daily);
-			Assert.False(Play.IsOpen("DailyFreeCoinDialogBox"));
-			Assert.True(Play.IsOpen("StartScreen"));
+			using (Play p = new Play())
+			{
+				Assert.Equal(1030, Play.Coins);
+				Assert.True(Play.IsOpen("DailyFreeCoinDialogBox"));
+				Assert.Equal("+30", Play.Text("/UI Root/Camera/DailyFreeCoinDialogBox/LabelFreeCoin"));
+				Assert.True(p.Printed("Sound: SoundDailyFreeCoin"));
+				p.Click(Daily);
+				Assert.False(Play.IsOpen("DailyFreeCoinDialogBox"));
+				Assert.True(Play.IsOpen("StartScreen"));
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = before;
 		}
 	}
 
