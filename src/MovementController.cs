@@ -227,8 +227,7 @@ public class MovementController : MonoBehaviour {
 			vecMoveAmount = (vecDirection.normalized * fMaxSpeed);
 		}
 		
-		// Translate with no Space argument moves along the object's local axes.
-		gameObject.transform.Translate((Vector3)vecMoveAmount);
+		gameObject.transform.Translate((Vector3)vecMoveAmount, Space.World);
 
 	}
 
@@ -259,7 +258,7 @@ public class MovementController : MonoBehaviour {
 			vecMoveAmount.y = 0f;
 		}
 
-		gameObject.transform.Translate((Vector3)vecMoveAmount);
+		gameObject.transform.Translate((Vector3)vecMoveAmount, Space.World);
 	}
 	
 	private void RotateObject(Vector3 a_vecMoveAmount)

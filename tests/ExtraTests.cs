@@ -269,6 +269,15 @@ public class ExtraTests
 	{
 		using (new Play())
 		{
+			MovementController turner = Mover();
+			turner.SetTarget(new Vector3(20f, 0f, 0f));
+			turner.bMoveToTarget = turner.bRotatetoDirection = true;
+			int arrived = 0;
+			turner.SetCallback(() => arrived++);
+			Engine.Run(3f);
+			Assert.Equal(1, arrived);
+			Assert.True(Vector3.Distance(turner.transform.position, new Vector3(20f, 0f, 0f)) <= 1f);
+
 			MovementController mover = Mover();
 			mover.fRotateionSpeed = 10f;
 			mover.fMaxSpeed = 0.01f;

@@ -309,6 +309,12 @@ namespace UnityEngine
 		}
 	}
 
+	public enum Space
+	{
+		World,
+		Self
+	}
+
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform parentTransform;
@@ -380,11 +386,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Moves along the object's own axes.
+		/// Moves along the world's axes, or along the object's own with Space.Self.
 		/// </summary>
-		public void Translate(Vector3 translation)
+		public void Translate(Vector3 translation, Space relativeTo)
 		{
-			position = position + rotation * translation;
+			position = position + (relativeTo == Space.World ? translation : rotation * translation);
 		}
 	}
 }
