@@ -300,9 +300,18 @@ public class PlayTests
 			p.Click("ShowLetterHintButton");
 			p.Click("OkButton");
 			p.Back();
+			p.Click("6002"); // GATO: its second removed letter, option 2004, shrinks
+			p.Wait(2f);
+			for (int i = 0; i < 2; i++)
+			{
+				p.Click("RemoveLetterHintButton");
+				p.Click("OkButton");
+			}
+			p.Back();
 			p.Click("6003");
 			p.Wait(2f);
 			Assert.Equal("P", Play.Question.optionsInAnswer_Texts[0]);
+			Assert.NotEqual(Vector3.zero, Play.Find("2004").transform.localScale);
 			Assert.Equal(MyOptionStatesEnum.HINT_SHOW_LETTER, Play.Find("2004").GetComponent<MyOptionButton>().state);
 			Assert.False(Play.Find("2004").GetComponent<UIButton>().isEnabled);
 			Assert.Equal(MyOptionStatesEnum.HINT_REMOVE_LETTER, Play.Find("2007").GetComponent<MyOptionButton>().state);

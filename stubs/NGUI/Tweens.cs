@@ -135,13 +135,16 @@ public class TweenScale : UITweener
 }
 
 /// <summary>
-/// Moves the object from where it is, or from the `from` transform, to the `to` transform.
+/// Moves, turns and scales the object from where it is, or from the `from` transform, to the `to`
+/// transform.
 /// </summary>
 public class TweenTransform : UITweener
 {
 	public Transform from;
 	public Transform to;
-	Vector3 start;
+	Vector3 startPosition;
+	Quaternion startRotation;
+	Vector3 startScale;
 
 	public static TweenTransform Begin(GameObject go, float duration, Transform to)
 	{
@@ -153,7 +156,9 @@ public class TweenTransform : UITweener
 		TweenTransform tween = Begin<TweenTransform>(go, duration);
 		tween.from = from;
 		tween.to = to;
-		tween.start = go.transform.position;
+		tween.startPosition = go.transform.position;
+		tween.startRotation = go.transform.rotation;
+		tween.startScale = go.transform.localScale;
 		tween.Finish();
 		return tween;
 	}
@@ -162,7 +167,9 @@ public class TweenTransform : UITweener
 	{
 		if (to != null)
 		{
-			transform.position = Vector3.Lerp(from != null ? from.position : start, to.position, f);
+			transform.position = Vector3.Lerp(from != null ? from.position : startPosition, to.position, f);
+			transform.rotation = Quaternion.Lerp(from != null ? from.rotation : startRotation, to.rotation, f);
+			transform.localScale = Vector3.Lerp(from != null ? from.localScale : startScale, to.localScale, f);
 		}
 	}
 }
