@@ -2,6 +2,7 @@
 // coins and Tapjoy's earned currency.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using TapjoyUnity;
 using Xunit;
@@ -218,10 +219,10 @@ public class ShopTests
 		{
 			Assert.True(p.Printed("[Tapjoy] Connect") && Tapjoy.IsConnected);
 			int coins = Play.Coins;
-			Tapjoy.Balance = 120;
+			File.WriteAllText(Path.Combine(p.DataPath, "tapjoy.txt"), "120\n");
 			OpenShop(p);
 			Assert.Equal(coins + 120, Play.Coins);
-			Assert.Equal(0, Tapjoy.Balance);
+			Assert.Equal("0", File.ReadAllText(Path.Combine(p.DataPath, "tapjoy.txt")));
 			p.Click("TapJoyButton");
 			Assert.Equal("[Tapjoy] ShowOffers", p.Lines.Last());
 			Reopen(p);

@@ -1,6 +1,7 @@
 // Stand-in for the Tapjoy Unity plugin (TapjoyUnity.Tapjoy, TapjoyUnity.TJPlacement).
 // A plain stand-in written from the game's calls (MyTapjoyManager). Connect succeeds at once.
-// Balance holds the currency earned on the offer wall: 0 unless something (a test) sets it.
+// The currency earned on the offer wall is what its server keeps for this phone: here the file
+// tapjoy.txt in the data folder (one whole number, 0 when missing), which a player may edit.
 // A requested placement has content at once and raises TJPlacement.OnContentReady.
 // No video is ever played: ShowContent only prints, so OnVideoStart, OnVideoError and
 // OnVideoComplete are never raised (raising them inside ShowContent would run before the
@@ -9,6 +10,7 @@
 #pragma warning disable 0067
 
 using System;
+using System.IO;
 
 namespace TapjoyUnity
 {
@@ -17,7 +19,16 @@ namespace TapjoyUnity
 		private const string CurrencyName = "coins";
 
 		// Currency earned on the offer wall and not yet spent.
-		public static int Balance;
+		private static int Balance
+		{
+			get { return File.Exists(BalanceFile) ? int.Parse(File.ReadAllText(BalanceFile).Trim()) : 0; }
+			set { File.WriteAllText(BalanceFile, value.ToString()); }
+		}
+
+		private static string BalanceFile
+		{
+			get { return Path.Combine(UnityEngine.Application.persistentDataPath, "tapjoy.txt"); }
+		}
 
 		private static bool connected;
 
@@ -41,8 +52,9 @@ namespace TapjoyUnity
 
 		public static void GetCurrencyBalance()
 		{
-			UnityEngine.Debug.Log("[Tapjoy] GetCurrencyBalance " + CurrencyName + " " + Balance);
-			OnGetCurrencyBalanceResponse?.Invoke(CurrencyName, Balance);
+			int balance = Balance;
+			UnityEngine.Debug.Log("[Tapjoy] GetCurrencyBalance " + CurrencyName + " " + balance);
+			OnGetCurrencyBalanceResponse?.Invoke(CurrencyName, balance);
 		}
 
 		public static void SpendCurrency(int amount)
