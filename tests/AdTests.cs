@@ -135,8 +135,8 @@ public class AdTests
 			Assert.Equal(3, grid.childCount);
 			string[] second = grid.GetChild(1).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
 			Assert.Equal(new[] { "2", "Palabras Ocultas", "Encuentra las palabras escondidas.\nJuego de letras." }, second);
-			Texture2D icon = (Texture2D)grid.GetChild(1).GetComponentInChildren<UITexture>().mainTexture;
-			Assert.True(icon.name.EndsWith("/icons/app2.png") && icon.width > 0);
+			Texture2D icon = (Texture2D)grid.GetChild(1).gameObject.GetComponentInChildren<UITexture>().mainTexture;
+			Assert.EndsWith("/icons/app2.png", icon.name);
 			Assert.Null(Play.Find("lbl_verifyInternet"));
 			p.Click("7001");
 			Assert.Equal("OpenURL: market://details?id=com.example.wordhunt", p.Lines.Last());

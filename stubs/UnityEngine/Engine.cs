@@ -22,7 +22,6 @@ namespace UnityEngine
 
 		static List<Object> live = new List<Object>();
 		static List<Behaviour> behaviours = new List<Behaviour>();
-		static List<GameObject> roots = new List<GameObject>();
 		static List<Object> toDestroy = new List<Object>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static bool loaded;
@@ -38,7 +37,6 @@ namespace UnityEngine
 		{
 			live = new List<Object>();
 			behaviours = new List<Behaviour>();
-			roots = new List<GameObject>();
 			toDestroy = new List<Object>();
 			coroutines = new List<Coroutine>();
 			loaded = false;
@@ -165,7 +163,7 @@ namespace UnityEngine
 
 		internal static IEnumerable<T> LiveObjects<T>() where T : Object
 		{
-			return live.OfType<T>().Where(o => !o.destroyed && (!(o is Component) || ((Component)(Object)o).gameObject.activeInHierarchy)).ToArray();
+			return live.OfType<T>().Where(o => !o.destroyed).ToArray();
 		}
 
 		/// <summary>
@@ -312,7 +310,7 @@ namespace UnityEngine
 
 		public static void LogException(Exception e)
 		{
-			string at = (e.StackTrace ?? string.Empty).Split('\n').FirstOrDefault() ?? string.Empty;
+			string at = e.StackTrace == null ? string.Empty : e.StackTrace.Split('\n')[0];
 			Print(e.GetType().Name + ": " + e.Message + " " + at.Trim());
 		}
 
@@ -404,7 +402,6 @@ namespace UnityEngine
 					continue;
 				}
 				GameObject go = o as GameObject;
-				Component c = o as Component;
 				if (go != null)
 				{
 					if (go.activeInHierarchy)
@@ -417,16 +414,6 @@ namespace UnityEngine
 						go.transform.parentTransform = null;
 					}
 					MarkDestroyed(go);
-				}
-				else if (c != null)
-				{
-					Behaviour b = c as Behaviour;
-					if (b != null && b.awoken && b.isEnabled && c.gameObject.activeInHierarchy)
-					{
-						Call(b, "OnDisable");
-					}
-					c.gameObject.components.Remove(c);
-					Forget(c);
 				}
 				else
 				{

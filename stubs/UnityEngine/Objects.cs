@@ -76,13 +76,7 @@ namespace UnityEngine
 		/// </summary>
 		public static T Instantiate<T>(T original, Transform parent) where T : Object
 		{
-			GameObject source = original as GameObject ?? ((Component)(object)original).gameObject;
-			GameObject copy = Engine.Clone(source, parent);
-			if (original is GameObject)
-			{
-				return (T)(object)copy;
-			}
-			return (T)(object)copy.GetComponent(original.GetType());
+			return (T)(object)Engine.Clone(original as GameObject, parent);
 		}
 	}
 
@@ -100,7 +94,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return objectTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 
 		public bool activeInHierarchy
@@ -272,8 +265,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
-		public Component GetComponent(string type) { return owner.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : class { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return owner.GetComponentsInChildren<T>(); }
 	}
 

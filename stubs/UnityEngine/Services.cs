@@ -55,7 +55,6 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
@@ -107,7 +106,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Kept in PlayerPrefs.txt in the data folder, one "type key value" line each, written on
+	/// Kept in PlayerPrefs.txt in the data folder, one "key, tab, value" line each, written on
 	/// every change so that it lasts from one launch to the next.
 	/// </summary>
 	public static class PlayerPrefs
@@ -169,21 +168,21 @@ namespace UnityEngine
 	{
 		public static Object Load(string path)
 		{
-			return Load(path, typeof(Object));
+			return Load(path, typeof(Texture2D));
 		}
 
 		public static Object Load(string path, Type type)
 		{
 			string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", path);
-			if ((type == typeof(Object) || type == typeof(Texture2D)) && File.Exists(file + ".png"))
+			if (type == typeof(Texture2D) && File.Exists(file + ".png"))
 			{
-				return Texture2D.FromPng(Path.GetFileName(path), File.ReadAllBytes(file + ".png"));
+				return Texture2D.FromPng(Path.GetFileName(path));
 			}
-			if ((type == typeof(Object) || type == typeof(TextAsset)) && File.Exists(file + ".txt"))
+			if (type == typeof(TextAsset) && File.Exists(file + ".txt"))
 			{
 				return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file + ".txt") };
 			}
-			if ((type == typeof(Object) || type == typeof(Font)) && File.Exists(file + ".ttf"))
+			if (type == typeof(Font) && File.Exists(file + ".ttf"))
 			{
 				return new Font { name = Path.GetFileName(path) };
 			}
@@ -237,15 +236,10 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		internal static Texture2D FromPng(string name, byte[] png)
+		internal static Texture2D FromPng(string name)
 		{
 			Texture2D t = new Texture2D(0, 0, TextureFormat.RGB24, false);
 			t.name = name;
-			if (png.Length >= 24 && png[1] == 'P' && png[2] == 'N' && png[3] == 'G')
-			{
-				t.width = (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19];
-				t.height = (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23];
-			}
 			return t;
 		}
 
@@ -415,6 +409,6 @@ namespace UnityEngine
 
 		public bool isDone { get { return true; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public Texture2D texture { get { return Texture2D.FromPng(url, bytes); } }
+		public Texture2D texture { get { return Texture2D.FromPng(url); } }
 	}
 }
