@@ -8,17 +8,12 @@ public abstract class UITweener : MonoBehaviour
 {
 	public enum Style
 	{
-		Once,
-		Loop,
-		PingPong
+		Once
 	}
 
 	public enum Method
 	{
 		Linear,
-		EaseIn,
-		EaseOut,
-		EaseInOut,
 		BounceIn,
 		BounceOut
 	}

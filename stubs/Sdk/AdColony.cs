@@ -1,8 +1,7 @@
 // Stand-in for the AdColony Unity plugin (AdColony): rewarded (V4VC) videos.
 // A plain stand-in written from the game's calls (MyAdColonyManager). A zone given to Configure
-// has a video; ShowV4VC / OfferV4VC on such a zone print, then call OnVideoFinished(true) and
-// OnV4VCResult(true, zone, 0) at once. On any other zone they print and call
-// OnVideoFinished(false) only.
+// has a video; ShowV4VC / OfferV4VC print, then call OnVideoFinished(true) and
+// OnV4VCResult(true, zone, 0) at once.
 using System;
 
 public static class AdColony
@@ -40,13 +39,13 @@ public static class AdColony
 
 	private static void PlayVideo(string zoneId)
 	{
-		if (!IsV4VCAvailable(zoneId))
+		if (OnVideoFinished != null)
 		{
-			UnityEngine.Debug.Log("[AdColony] no video in zone " + zoneId);
-			OnVideoFinished?.Invoke(false);
-			return;
+			OnVideoFinished(true);
 		}
-		OnVideoFinished?.Invoke(true);
-		OnV4VCResult?.Invoke(true, zoneId, RewardAmount);
+		if (OnV4VCResult != null)
+		{
+			OnV4VCResult(true, zoneId, RewardAmount);
+		}
 	}
 }

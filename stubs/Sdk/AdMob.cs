@@ -2,7 +2,6 @@
 // A plain stand-in written from the game's calls (MyAdmobManager). Every ad loads at once:
 // LoadAd prints the request and raises AdLoaded synchronously; Show prints the ad.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -32,26 +31,16 @@ namespace GoogleMobileAds.Api
 
 	public class AdRequest
 	{
-		private readonly List<string> testDevices;
-
-		private AdRequest(List<string> testDevices)
-		{
-			this.testDevices = testDevices;
-		}
-
 		public class Builder
 		{
-			private readonly List<string> testDevices = new List<string>();
-
 			public Builder AddTestDevice(string deviceId)
 			{
-				testDevices.Add(deviceId);
 				return this;
 			}
 
 			public AdRequest Build()
 			{
-				return new AdRequest(new List<string>(testDevices));
+				return new AdRequest();
 			}
 		}
 	}
@@ -74,7 +63,10 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request)
 		{
 			UnityEngine.Debug.Log("[AdMob] LoadAd banner " + unitId + " " + size + " " + position);
-			AdLoaded?.Invoke(this, EventArgs.Empty);
+			if (AdLoaded != null)
+			{
+				AdLoaded(this, EventArgs.Empty);
+			}
 		}
 
 		public void Show()
@@ -99,7 +91,10 @@ namespace GoogleMobileAds.Api
 		{
 			UnityEngine.Debug.Log("[AdMob] LoadAd interstitial " + unitId);
 			loaded = true;
-			AdLoaded?.Invoke(this, EventArgs.Empty);
+			if (AdLoaded != null)
+			{
+				AdLoaded(this, EventArgs.Empty);
+			}
 		}
 
 		public bool IsLoaded()

@@ -9,25 +9,12 @@ namespace Facebook
 {
 	public enum HttpMethod
 	{
-		GET,
-		POST,
-		DELETE
+		POST
 	}
 }
 
 public class FBResult
 {
-	private readonly string text;
-
-	public FBResult(string text)
-	{
-		this.text = text;
-	}
-
-	public string Text
-	{
-		get { return text; }
-	}
 }
 
 public static class FB
@@ -49,14 +36,20 @@ public static class FB
 	{
 		UnityEngine.Debug.Log("[Facebook] Init");
 		initialized = true;
-		onInitComplete?.Invoke();
+		if (onInitComplete != null)
+		{
+			onInitComplete();
+		}
 	}
 
 	public static void Login(string scope, Action<FBResult> callback)
 	{
 		UnityEngine.Debug.Log("[Facebook] Login " + scope);
 		loggedIn = true;
-		callback?.Invoke(new FBResult("logged in"));
+		if (callback != null)
+		{
+			callback(new FBResult());
+		}
 	}
 
 	public static void Feed(string toId, string link, string linkName, string linkCaption,
@@ -71,14 +64,20 @@ public static class FB
 		text += Part("actionName", actionName) + Part("actionLink", actionLink);
 		text += Part("reference", reference);
 		UnityEngine.Debug.Log(text);
-		callback?.Invoke(new FBResult("posted"));
+		if (callback != null)
+		{
+			callback(new FBResult());
+		}
 	}
 
-	// The WWWForm stand-in offers no public way to read its fields, so only query and method print.
+	// Prints the query, the method and the form's data.
 	public static void API(string query, Facebook.HttpMethod method, Action<FBResult> callback, UnityEngine.WWWForm formData)
 	{
 		UnityEngine.Debug.Log("[Facebook] API " + query + " " + method + (formData == null ? "" : " " + System.Text.Encoding.UTF8.GetString(formData.data)));
-		callback?.Invoke(new FBResult("posted"));
+		if (callback != null)
+		{
+			callback(new FBResult());
+		}
 	}
 
 	private static string Part(string name, string value)

@@ -52,6 +52,9 @@ public static class FlurryAndroidManager
 
 	internal static void RaiseAdNotAvailableForSpace(string adSpace)
 	{
-		adNotAvailableForSpaceEvent?.Invoke(adSpace);
+		if (adNotAvailableForSpaceEvent != null)
+		{
+			adNotAvailableForSpaceEvent(adSpace);
+		}
 	}
 }

@@ -30,11 +30,6 @@ public class GoogleSkuInfo
 {
 	private readonly string text;
 
-	public GoogleSkuInfo(string price)
-	{
-		text = price;
-	}
-
 	public string price
 	{
 		get { return text; }
@@ -53,7 +48,7 @@ public static class GoogleIAB
 
 	public static void queryInventory(string[] skus)
 	{
-		UnityEngine.Debug.Log("[GoogleIAB] queryInventory " + string.Join(",", skus ?? new string[0]));
+		UnityEngine.Debug.Log("[GoogleIAB] queryInventory " + (skus == null ? "" : string.Join(",", skus)));
 	}
 
 	public static void purchaseProduct(string sku)
@@ -85,11 +80,17 @@ public static class GoogleIABManager
 
 	internal static void RaisePurchaseSucceeded(GooglePurchase purchase)
 	{
-		purchaseSucceededEvent?.Invoke(purchase);
+		if (purchaseSucceededEvent != null)
+		{
+			purchaseSucceededEvent(purchase);
+		}
 	}
 
 	internal static void RaisePurchaseFailed(string error)
 	{
-		purchaseFailedEvent?.Invoke(error);
+		if (purchaseFailedEvent != null)
+		{
+			purchaseFailedEvent(error);
+		}
 	}
 }

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 
 public enum IMErrorCode
 {
-	NO_FILL
 }
 
 public enum InMobiAdPosition
@@ -85,11 +84,17 @@ public static class InMobiAndroidManager
 
 	internal static void RaiseBannerRequestSucceeded()
 	{
-		onBannerRequestSucceededEvent?.Invoke();
+		if (onBannerRequestSucceededEvent != null)
+		{
+			onBannerRequestSucceededEvent();
+		}
 	}
 
 	internal static void RaiseInterstitialLoaded()
 	{
-		onInterstitialLoadedEvent?.Invoke();
+		if (onInterstitialLoadedEvent != null)
+		{
+			onInterstitialLoadedEvent();
+		}
 	}
 }

@@ -47,14 +47,20 @@ namespace TapjoyUnity
 		{
 			UnityEngine.Debug.Log("[Tapjoy] Connect");
 			connected = true;
-			OnConnectSuccess?.Invoke();
+			if (OnConnectSuccess != null)
+			{
+				OnConnectSuccess();
+			}
 		}
 
 		public static void GetCurrencyBalance()
 		{
 			int balance = Balance;
 			UnityEngine.Debug.Log("[Tapjoy] GetCurrencyBalance " + CurrencyName + " " + balance);
-			OnGetCurrencyBalanceResponse?.Invoke(CurrencyName, balance);
+			if (OnGetCurrencyBalanceResponse != null)
+			{
+				OnGetCurrencyBalanceResponse(CurrencyName, balance);
+			}
 		}
 
 		public static void SpendCurrency(int amount)
@@ -96,7 +102,10 @@ namespace TapjoyUnity
 		{
 			UnityEngine.Debug.Log("[Tapjoy] RequestContent " + name);
 			requested = true;
-			OnContentReady?.Invoke(this);
+			if (OnContentReady != null)
+			{
+				OnContentReady(this);
+			}
 		}
 
 		public bool IsContentAvailable()

@@ -1,7 +1,7 @@
 // Stand-in for the Vungle Android plugin (VungleAndroid, VungleAndroidManager).
 // A plain stand-in written from the game's calls (MyVungleManager). After init a video is
 // available (init raises onCachedAdAvailableEvent); playAd prints and at once raises
-// onAdStartEvent, onVideoViewEvent(30, 30) and onAdEndEvent. Before init playAd only prints.
+// onAdStartEvent, onVideoViewEvent(30, 30) and onAdEndEvent.
 using System;
 
 public static class VungleAndroid
@@ -24,11 +24,6 @@ public static class VungleAndroid
 
 	public static void playAd(bool incentivized, string user)
 	{
-		if (!initialized)
-		{
-			UnityEngine.Debug.Log("[Vungle] playAd incentivized=" + incentivized + " user=" + user + " -> no video");
-			return;
-		}
 		UnityEngine.Debug.Log("[Vungle] playAd incentivized=" + incentivized + " user=" + user);
 		VungleAndroidManager.RaisePlayed(VideoLength, VideoLength);
 	}
@@ -43,13 +38,25 @@ public static class VungleAndroidManager
 
 	internal static void RaiseCachedAdAvailable()
 	{
-		onCachedAdAvailableEvent?.Invoke();
+		if (onCachedAdAvailableEvent != null)
+		{
+			onCachedAdAvailableEvent();
+		}
 	}
 
 	internal static void RaisePlayed(double watched, double length)
 	{
-		onAdStartEvent?.Invoke();
-		onVideoViewEvent?.Invoke(watched, length);
-		onAdEndEvent?.Invoke();
+		if (onAdStartEvent != null)
+		{
+			onAdStartEvent();
+		}
+		if (onVideoViewEvent != null)
+		{
+			onVideoViewEvent(watched, length);
+		}
+		if (onAdEndEvent != null)
+		{
+			onAdEndEvent();
+		}
 	}
 }
