@@ -58,21 +58,27 @@ public static class Server
 				stream.ReadTimeout = 10000;
 				string requestLine = ReadLine(stream);
 				if (string.IsNullOrEmpty(requestLine))
+				{
 					return;
+				}
 				int contentLength = 0;
 				string line;
 				while (!string.IsNullOrEmpty(line = ReadLine(stream)))
 				{
 					int colon = line.IndexOf(':');
 					if (colon > 0 && line.Substring(0, colon).Trim().Equals("Content-Length", StringComparison.OrdinalIgnoreCase))
+					{
 						int.TryParse(line.Substring(colon + 1).Trim(), out contentLength);
+					}
 				}
 				byte[] skip = new byte[4096];
 				while (contentLength > 0)
 				{
 					int n = stream.Read(skip, 0, Math.Min(skip.Length, contentLength));
 					if (n <= 0)
+					{
 						break;
+					}
 					contentLength -= n;
 				}
 
@@ -107,10 +113,14 @@ public static class Server
 		}
 		int query = target.IndexOfAny(new char[] { '?', '#' });
 		if (query >= 0)
+		{
 			target = target.Substring(0, query);
+		}
 		string path = Uri.UnescapeDataString(target).TrimStart('/');
 		if (path.Length == 0)
+		{
 			return null;
+		}
 		string full = Path.GetFullPath(Path.Combine(root, path));
 		string prefix = root.EndsWith(Path.DirectorySeparatorChar.ToString()) ? root : root + Path.DirectorySeparatorChar;
 		return full.StartsWith(prefix, StringComparison.Ordinal) ? full : null;
@@ -133,11 +143,17 @@ public static class Server
 		{
 			int b = stream.ReadByte();
 			if (b < 0)
+			{
 				return sb.Length > 0 ? sb.ToString() : null;
+			}
 			if (b == '\n')
+			{
 				break;
+			}
 			if (b != '\r')
+			{
 				sb.Append((char)b);
+			}
 		}
 		return sb.ToString();
 	}
