@@ -15,7 +15,7 @@ public class DatabaseTests
 		{
 			File.Copy(Path.Combine(Application.streamingAssetsPath, shipped), path);
 		}
-		return "URI=file:" + path;
+		return path;
 	}
 
 	static int Rows(MyDatabaseManager db, string table)
@@ -34,7 +34,8 @@ public class DatabaseTests
 	[Fact]
 	public void TableHelpersCreateInsertSelectAndDelete()
 	{
-		MyDatabaseManager db = new MyDatabaseManager(NewFile());
+		string path = NewFile();
+		MyDatabaseManager db = new MyDatabaseManager("URI=file:" + path);
 		db.CreateTable("Person", new[] { "name", "age" }, new[] { "TEXT", "INTEGER" });
 		db.InsertInto("Person", new[] { "'O''Brien'", "40" });
 		db.InsertIntoSpecific("Person", new[] { "age", "name" }, new[] { "7", "'Ana'" });
@@ -57,12 +58,14 @@ public class DatabaseTests
 		db.DeleteContents("Person");
 		Assert.Equal(0, Rows(db, "Person"));
 		db.CloseSqlConnection();
+		File.Delete(path);
 	}
 
 	[Fact]
 	public void LastPlayedLevelKeepsOneRowAndSolvedLevelsCountOnce()
 	{
-		MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE = NewFile(MyGameConstants.FILE_GAMESTATE_NAME);
+		string path = NewFile(MyGameConstants.FILE_GAMESTATE_NAME);
+		MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE = "URI=file:" + path;
 		Assert.Equal(new[] { 1, 1, 1 }, MyDatabaseManager.loadLastPlayLevelFromDB());
 		Assert.Equal(new[] { 1, 1 }, MyDatabaseManager.loadLastPlayLevelFromDB(1));
 		Assert.Equal(1, MyDatabaseManager.loadLastPlayLevelFromDB(1, 2));
@@ -85,5 +88,6 @@ public class DatabaseTests
 		Assert.Equal(2, MyDatabaseManager.GetNumberOfSolvedLevelFromDB(1, 1));
 		Assert.True(MyDatabaseManager.VerifyIfSolvedLevelFromDB(1, 1, 2));
 		Assert.False(MyDatabaseManager.VerifyIfSolvedLevelFromDB(1, 1, 3));
+		File.Delete(path);
 	}
 }

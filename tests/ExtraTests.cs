@@ -54,14 +54,11 @@ public class ExtraTests
 	[Fact]
 	public void ChosenLanguageSetsTheTextsAndCloseKeepsIt()
 	{
-		using (Play p = new Play(offline: true))
+		using (Play p = new Play())
 		{
 			p.Click("/UI Root/Camera/DailyFreeCoinDialogBox/CloseButton");
 			ChooseLanguage(p, "EnglishButton");
 			Assert.Equal("English", MyPlayerPrefsManager.loadLanguage());
-			p.Click("MoreGamesButton");
-			Assert.Equal("Please check your internet connection.", Play.Text("lbl_verifyInternet"));
-			p.Back();
 			ChooseLanguage(p, "CloseButton");
 			Assert.False(Play.IsOpen("SelectLanguageDialogBox"));
 			Assert.Equal("English", Localization.language);

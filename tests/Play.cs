@@ -16,12 +16,15 @@ public sealed class Play : IDisposable
 	static int serverPort;
 	public readonly List<string> Lines = new List<string>();
 	public readonly string DataPath;
+	readonly bool madeDataPath;
 
 	/// <summary>
-	/// A first launch on a new data folder, or a later launch on the given one.
+	/// A first launch on a new data folder, deleted when it is disposed, or a later launch on the
+	/// given one.
 	/// </summary>
 	public Play(bool offline = false, string dataPath = null, bool serverDown = false)
 	{
+		madeDataPath = dataPath == null;
 		DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "quiztest-" + Guid.NewGuid().ToString("N"));
 		if (serverPort == 0)
 		{
@@ -99,5 +102,9 @@ public sealed class Play : IDisposable
 	public void Dispose()
 	{
 		Engine.Print = Console.WriteLine;
+		if (madeDataPath)
+		{
+			Directory.Delete(DataPath, true);
+		}
 	}
 }

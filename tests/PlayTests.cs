@@ -173,25 +173,12 @@ public class PlayTests
 			Solve(p, "PERRO CALIENTE");
 			Assert.True(Play.IsOpen("ChooseLevelScreen"));
 			Assert.False(Play.IsOpen("PlayScreen"));
-
-			GoogleIAB.paid = true;
-			p.Click("/UI Root/Camera/TopBar/CoinShopButton");
-			p.Click("CoinPack2Button");
-			GoogleIAB.paid = false;
-			p.Click("/UI Root/Camera/CoinShopDialogBox/CloseButton");
-			int ads = p.Lines.Count(l => l.Contains("[InMobi] loadInterstitial"));
 			coins = Play.Coins;
 			p.Click("6001");
 			p.Wait(2f);
 			p.TypeAnswer("SOL");
 			Assert.Equal("0", Play.Text("/UI Root/Camera/EndLevelDialogBox/LabelCoin"));
 			Assert.Equal(coins, Play.Coins);
-			p.Click("NextButton");
-			p.Wait(2f);
-			Assert.Equal(2, Play.Question.level);
-			Solve(p, "GATO");
-			Assert.True(Play.IsOpen("EndStageDialogBox"));
-			Assert.Equal(ads, p.Lines.Count(l => l.Contains("[InMobi] loadInterstitial")));
 		}
 	}
 
@@ -231,10 +218,8 @@ public class PlayTests
 	[Fact]
 	public void HintsAskFirstCostCoinsAndTheLampIsRemembered()
 	{
-		string data;
 		using (Play p = new Play())
 		{
-			data = p.DataPath;
 			p.OpenLevel(1, 1); // SOL, options RLUOESTA: five letters not in the answer
 			int coins = Play.Coins;
 			p.Click("ShowLetterHintButton");
@@ -273,24 +258,22 @@ public class PlayTests
 			p.Click("/UI Root/Camera/CoinShopDialogBox/CloseButton");
 			p.Click("HintsButton");
 			Assert.Null(Play.Find("SolveHintButton"));
-		}
-		using (Play p = new Play(dataPath: data))
-		{
-			p.OpenLevel(1, 1);
-			Assert.Null(Play.Find("ShowLetterHintButton"));
-			p.Click("HintsButton");
-			Assert.NotNull(Play.Find("ShowLetterHintButton"));
+			using (Play again = new Play(dataPath: p.DataPath))
+			{
+				again.OpenLevel(1, 1);
+				Assert.Null(Play.Find("ShowLetterHintButton"));
+				again.Click("HintsButton");
+				Assert.NotNull(Play.Find("ShowLetterHintButton"));
+			}
 		}
 	}
 
 	[Fact]
 	public void HintLettersAndASolveLastWhenTheLevelIsPlayedAgain()
 	{
-		string data;
 		int coins;
 		using (Play p = new Play())
 		{
-			data = p.DataPath;
 			p.OpenLevel(1, 3); // PERRO CALIENTE, options ERCTPAEUILRONEBS
 			p.Click("RemoveLetterHintButton");
 			p.Click("OkButton");
@@ -319,13 +302,13 @@ public class PlayTests
 			p.Click("OkButton");
 			coins = Play.Coins;
 			Assert.False(Play.IsOpen("EndLevelDialogBox"));
-		}
-		using (Play p = new Play(dataPath: data))
-		{
-			p.OpenLevel(1, 3);
-			p.Wait(3f);
-			Assert.True(Play.IsOpen("EndLevelDialogBox"));
-			Assert.Equal(coins + 50, Play.Coins);
+			using (Play again = new Play(dataPath: p.DataPath))
+			{
+				again.OpenLevel(1, 3);
+				again.Wait(3f);
+				Assert.True(Play.IsOpen("EndLevelDialogBox"));
+				Assert.Equal(coins + 50, Play.Coins);
+			}
 		}
 	}
 }

@@ -53,18 +53,6 @@ public class ShopTests
 			Assert.True(p.Printed("purchaseProduct coinpack2 -> unpaid"));
 			Assert.Equal(coins, Play.Coins);
 			Assert.Equal(0, MyPlayerPrefsManager.loadAdFree());
-
-			p.Click(Shop + "CloseButton");
-			p.Click("StartButton");
-			p.Click("/UI Root/Camera/TopBar/CoinShopButton");
-			GoogleIAB.paid = true;
-			p.Click("CoinPack2Button");
-			GoogleIAB.paid = false;
-			Assert.Equal(coins + 2500, Play.Coins);
-			Assert.Equal((coins + 2500).ToString(), Play.Text("/UI Root/Camera/TopBar/CoinLabel"));
-			Assert.Equal(1, MyPlayerPrefsManager.loadAdFree());
-			Assert.Equal(string.Format(Localization.Get("SuccessIAP"), 2500) + "\n" + Localization.Get("RestartToHideAd"), Toast);
-			Assert.Equal("[GoogleIAB] consumeProduct coinpack2", p.Lines.Last(l => l.StartsWith("[GoogleIAB]")));
 		}
 	}
 
@@ -84,6 +72,7 @@ public class ShopTests
 				Assert.Equal(i == 0 ? 0 : 1, MyPlayerPrefsManager.loadAdFree());
 				string toast = string.Format(Localization.Get("SuccessIAP"), amounts[i]);
 				Assert.Equal(i == 1 ? toast + "\n" + Localization.Get("RestartToHideAd") : toast, Toast);
+				Assert.Equal("[GoogleIAB] consumeProduct coinpack" + (i + 1), p.Lines.Last(l => l.StartsWith("[GoogleIAB]")));
 			}
 			GoogleIAB.paid = false;
 		}
@@ -130,7 +119,6 @@ public class ShopTests
 	[Fact]
 	public void LikeUsTappedTwicePaysOnceAndEachButtonKeepsItsOwnFlagAcrossLaunches()
 	{
-		string data;
 		int coins;
 		using (Play p = new Play())
 		{
@@ -141,15 +129,14 @@ public class ShopTests
 			like.onClick(like.gameObject);
 			p.Wait(2f);
 			Assert.Equal(coins + 250, Play.Coins);
-			data = p.DataPath;
-		}
-		using (Play p = new Play(dataPath: data))
-		{
-			p.Click("/UI Root/Camera/StartScreen/CoinShopButton");
-			Assert.False(p.Click("FacebookLikeUsButton"));
-			Assert.True(p.Click("RateAppButton"));
-			Assert.True(p.Click("FacebookAppShareButton"));
-			Assert.Equal(coins + 750, Play.Coins);
+			using (Play again = new Play(dataPath: p.DataPath))
+			{
+				again.Click("/UI Root/Camera/StartScreen/CoinShopButton");
+				Assert.False(again.Click("FacebookLikeUsButton"));
+				Assert.True(again.Click("RateAppButton"));
+				Assert.True(again.Click("FacebookAppShareButton"));
+				Assert.Equal(coins + 750, Play.Coins);
+			}
 		}
 	}
 
