@@ -13,4 +13,9 @@ for i in $(seq 100); do
 	port=$(grep -o '127.0.0.1:[0-9]*' "$log" | cut -d: -f2) && [ -n "$port" ] && break
 	sleep 0.1
 done
+if [ -z "$port" ]; then
+	echo "play.sh: the server stand-in gave no port:" >&2
+	cat "$log" >&2
+	exit 1
+fi
 http_proxy=http://127.0.0.1:$port mono stubs/Player/bin/Debug/net48/Player.exe "$@"
