@@ -202,18 +202,30 @@ public class ShopTests
 	[Fact]
 	public void TapjoyConnectsAndItsEarnedCurrencyMovesIntoCoinsOnce()
 	{
-		using (Play p = new Play())
+		string data = Path.Combine(Path.GetTempPath(), "quiztest-" + Guid.NewGuid().ToString("N"));
+		string balance = Path.Combine(data, "tapjoy.txt");
+		Directory.CreateDirectory(data);
+		File.WriteAllText(balance, "120\n");
+		try
 		{
-			Assert.True(p.Printed("[Tapjoy] Connect") && Tapjoy.IsConnected);
-			int coins = Play.Coins;
-			File.WriteAllText(Path.Combine(p.DataPath, "tapjoy.txt"), "120\n");
-			OpenShop(p);
-			Assert.Equal(coins + 120, Play.Coins);
-			Assert.Equal("0", File.ReadAllText(Path.Combine(p.DataPath, "tapjoy.txt")));
-			p.Click("TapJoyButton");
-			Assert.Equal("[Tapjoy] ShowOffers", p.Lines.Last());
-			Reopen(p);
-			Assert.Equal(coins + 120, Play.Coins);
+			using (Play p = new Play(dataPath: data))
+			{
+				Assert.True(p.Printed("[Tapjoy] Connect") && Tapjoy.IsConnected);
+				Assert.Equal(1030 + 120, Play.Coins);
+				Assert.Equal("0", File.ReadAllText(balance));
+				File.WriteAllText(balance, "120\n");
+				OpenShop(p);
+				Assert.Equal(1030 + 240, Play.Coins);
+				Assert.Equal("0", File.ReadAllText(balance));
+				p.Click("TapJoyButton");
+				Assert.Equal("[Tapjoy] ShowOffers", p.Lines.Last());
+				Reopen(p);
+				Assert.Equal(1030 + 240, Play.Coins);
+			}
+		}
+		finally
+		{
+			Directory.Delete(data, true);
 		}
 	}
 }

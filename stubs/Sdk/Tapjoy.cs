@@ -1,5 +1,5 @@
 // Stand-in for the Tapjoy Unity plugin (TapjoyUnity.Tapjoy, TapjoyUnity.TJPlacement).
-// A plain stand-in written from the game's calls (MyTapjoyManager). Connect succeeds at once.
+// A plain stand-in written from the game's calls (MyTapjoyManager). Connect succeeds in the next frame.
 // The currency earned on the offer wall is what its server keeps for this phone: here the file
 // tapjoy.txt in the data folder (one whole number, 0 when missing), which a player may edit.
 // A requested placement has content at once and raises TJPlacement.OnContentReady.
@@ -46,10 +46,20 @@ namespace TapjoyUnity
 		public static void Connect()
 		{
 			UnityEngine.Debug.Log("[Tapjoy] Connect");
-			connected = true;
-			if (OnConnectSuccess != null)
+			new UnityEngine.GameObject("Tapjoy").AddComponent<ConnectReply>();
+		}
+
+		// Tapjoy's server answers after the scene's Start calls: here in the engine's next frame.
+		private class ConnectReply : UnityEngine.MonoBehaviour
+		{
+			void Update()
 			{
-				OnConnectSuccess();
+				connected = true;
+				if (OnConnectSuccess != null)
+				{
+					OnConnectSuccess();
+				}
+				Destroy(gameObject);
 			}
 		}
 
