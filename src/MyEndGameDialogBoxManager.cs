@@ -34,8 +34,9 @@ public class MyEndGameDialogBoxManager : MonoBehaviour {
 	}
 	
 	public void NextButtonOnClick(GameObject go){
-		// This handler does not check clickDisabled, so repeated clicks each call GoBack and the
-		// delegate again.
+		if(clickDisabled){
+			return;
+		}
 		clickDisabled = true;
 		
 		GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundClick();
