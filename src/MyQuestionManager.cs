@@ -169,9 +169,7 @@ public class MyQuestionManager : MonoBehaviour {
 			for (int i = 0; i < optionsLength; i++) {
 				options_states[i] = (MyOptionStatesEnum)Enum.Parse(typeof(MyOptionStatesEnum), options_states_tempString[i]);
 
-				// This appends to options_texts a second time, so after a restore the list holds 2
-				// * optionsLength entries and only the first half lines up with option indices.
-				options_texts.Add(optionsInString.Substring(i, 1));
+				options_texts[i] = optionsInString.Substring(i, 1);
 
 				options_answer_ids[i] = Int32.Parse(options_answer_ids_tempString[i]);
 
