@@ -1067,10 +1067,11 @@ public class MyPlayScreenManager : MonoBehaviour
 	#region Share
 	private void ShareHintButtonOnClick(GameObject receivedGO)
 	{
-		CaptureAndShare();
+		StartCoroutine(CaptureAndShare());
 	}
 	
-	private void CaptureAndShare() {
+	private IEnumerator CaptureAndShare() {
+		yield return new WaitForEndOfFrame();
         #if UNITY_ANDROID
 			string _path = SaveScreenshot();
 	
@@ -1080,7 +1081,7 @@ public class MyPlayScreenManager : MonoBehaviour
 	        AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 	        AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + _path);
 	        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-	        intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+	        intentObject.Call<AndroidJavaObject>("setType", "image/png");
 	        AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 	        AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 	        currentActivity.Call("startActivity", intentObject);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
+using System.Collections;
 
 /// <summary>
 /// Start screen controller. It wires the NGUI buttons, applies the saved sound setting and grants
@@ -45,7 +46,7 @@ public class MyStartScreenManager : MonoBehaviour {
 		GameObject auxGO = GameObject.Find("SoundManager");
 		MySoundManager scriptMySoundManager = (MySoundManager) auxGO.GetComponent("MySoundManager");
 		scriptMySoundManager.PlaySoundClick();
-		CaptureAndShare();
+		StartCoroutine(CaptureAndShare());
 	}
 	
 	void StartButtonOnClick(GameObject receivedGO){
@@ -204,10 +205,11 @@ public class MyStartScreenManager : MonoBehaviour {
 
 	/// <summary>
 	/// Android only. It builds an ACTION_SEND intent carrying the screenshot as EXTRA_STREAM and
-	/// starts it from the current Unity activity.
+	/// starts it from the current Unity activity, once the frame has been drawn.
 	/// </summary>
-	void CaptureAndShare()
+	IEnumerator CaptureAndShare()
 	{
+		yield return new WaitForEndOfFrame();
 		string screenShotDir = SaveScreenshot();
 		
 		AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
@@ -217,7 +219,7 @@ public class MyStartScreenManager : MonoBehaviour {
 		AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 		AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse","file://"+screenShotDir);
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-		intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+		intentObject.Call<AndroidJavaObject>("setType", "image/png");
 		
 		AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

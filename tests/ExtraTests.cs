@@ -82,6 +82,7 @@ public class ExtraTests
 		Assert.Equal(Screen.height, at(20));
 		Assert.True(p.Printed("putExtra(EXTRA_STREAM, android.net.Uri.parse(file://" + path + ")"));
 		Assert.True(p.Printed("currentActivity.startActivity(android.content.Intent)"));
+		Assert.False(p.Printed("ReadPixels"));
 		p.Lines.Clear();
 	}
 

@@ -27,6 +27,7 @@ namespace UnityEngine
 		static bool loaded;
 		internal static float time;
 		internal static int frame;
+		internal static bool drawing;
 		static int backFrame = -1;
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
@@ -97,7 +98,9 @@ namespace UnityEngine
 				Call(b, "Update");
 			}
 			StepCoroutines(false);
+			drawing = true;
 			StepCoroutines(true);
+			drawing = false;
 			DestroyPending();
 		}
 

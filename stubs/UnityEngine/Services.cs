@@ -225,8 +225,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// There is no renderer: ReadPixels leaves the texture blank, and EncodeToPNG gives a valid
-	/// PNG of its size.
+	/// There is no renderer: ReadPixels leaves the texture blank, and prints Unity's error when it
+	/// is called before the end of the frame. EncodeToPNG gives a valid PNG of its size.
 	/// </summary>
 	public class Texture2D : Texture
 	{
@@ -245,6 +245,10 @@ namespace UnityEngine
 
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
 		{
+			if (!Engine.drawing)
+			{
+				Engine.Print("ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
+			}
 		}
 
 		public void Apply()
