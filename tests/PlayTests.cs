@@ -209,9 +209,13 @@ public class PlayTests
 			p.Click("NextButton");
 			p.Wait(1.5f);
 			Assert.True(Play.IsOpen("EndGameDialogBox"));
-			p.Click("NextButton");
+			UIEventListener next = Play.Find("NextButton").GetComponent<UIEventListener>();
+			next.onClick(next.gameObject);
+			next.onClick(next.gameObject); // a quick second tap goes no further back
+			p.Wait(1f);
 			Assert.True(Play.IsOpen("StartScreen"));
 			Assert.False(Play.IsOpen("EndGameDialogBox"));
+			Assert.False(Play.IsOpen("ExitDialogBox"));
 		}
 	}
 
@@ -294,6 +298,7 @@ public class PlayTests
 			p.Click("6003");
 			p.Wait(2f);
 			Assert.Equal("P", Play.Question.optionsInAnswer_Texts[0]);
+			Assert.Equal(Play.Question.optionsLength, Play.Question.options_texts.Count);
 			Assert.NotEqual(Vector3.zero, Play.Find("2004").transform.localScale);
 			Assert.Equal(MyOptionStatesEnum.HINT_SHOW_LETTER, Play.Find("2004").GetComponent<MyOptionButton>().state);
 			Assert.False(Play.Find("2004").GetComponent<UIButton>().isEnabled);
