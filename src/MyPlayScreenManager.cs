@@ -258,10 +258,10 @@ public class MyPlayScreenManager : MonoBehaviour
 		GameObject gridOptions = GameObject.Find(pathOptions);
 		GameObject gridOptionsBack = GameObject.Find(pathOptionsBack);
 		
-		gridOptions.GetComponent<UIGrid>().maxPerLine = (int)Mathf.Ceil(QuestionManager.optionsLength/2);
+		gridOptions.GetComponent<UIGrid>().maxPerLine = (int)Mathf.Ceil(QuestionManager.optionsLength/2f);
 		gridOptions.GetComponent<UIGrid>().Reposition();
 		
-		gridOptionsBack.GetComponent<UIGrid>().maxPerLine = (int)Mathf.Ceil(QuestionManager.optionsLength/2);
+		gridOptionsBack.GetComponent<UIGrid>().maxPerLine = (int)Mathf.Ceil(QuestionManager.optionsLength/2f);
 		gridOptionsBack.GetComponent<UIGrid>().Reposition();
 		
 		for(int i=0; i<QuestionManager.optionsLength; i++)
@@ -292,14 +292,14 @@ public class MyPlayScreenManager : MonoBehaviour
 		}
 		#endregion
 		
+		clickDisabled = false;
+		
 		VerifyAnswer();
 		
 		if(QuestionManager.SolvedQuestion)
 		{
 			StartCoroutine(startExecuteHintSolveQuestion());
 		}
-
-		clickDisabled = false;
 	}
 	#endregion
 	
