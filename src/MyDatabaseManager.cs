@@ -277,7 +277,7 @@ public class MyDatabaseManager
 		// Clears every row first, so the table only ever holds the single most recently played
 		// position.
 		string nameOfQuery = "Delete from LASTPLAYLEVEL where 1=1";
-		dbManager.ExecuteQuery(nameOfQuery);
+		dbManager.ExecuteQuery(nameOfQuery).Close();
 		
 		nameOfQuery = "Insert into LASTPLAYLEVEL (category, stage, level)";
 		nameOfQuery = nameOfQuery + " values (" + category + ", " + stage + ", " + level + ")";
@@ -292,7 +292,7 @@ public class MyDatabaseManager
 		// Deleting before inserting stops the same level from being counted twice by
 		// GetNumberOfSolvedLevelFromDB.
 		string nameOfQuery = "Delete from SolvedLevels where category=" + category + " and stage=" + stage + " and level=" + level;
-		dbManager.ExecuteQuery(nameOfQuery);
+		dbManager.ExecuteQuery(nameOfQuery).Close();
 		
 		nameOfQuery = "Insert into SolvedLevels (category, stage, level)";
 		nameOfQuery = nameOfQuery + " values (" + category + ", " + stage + ", " + level + ")";
@@ -340,7 +340,7 @@ public class MyDatabaseManager
 		// Delete then insert keeps at most one row per category and stage, so the solved-stage
 		// count stays correct.
 		string nameOfQuery = "Delete from SolvedStages where category=" + category + " and stage=" + stage;
-		dbManager.ExecuteQuery(nameOfQuery);
+		dbManager.ExecuteQuery(nameOfQuery).Close();
 		
 		nameOfQuery = "Insert into SolvedStages (category, stage)";
 		nameOfQuery = nameOfQuery + " values (" + category + ", " + stage + ")";
@@ -402,7 +402,7 @@ public class MyDatabaseManager
 		
 		// Delete then insert keeps each category in the table at most once.
 		string nameOfQuery = "Delete from SolvedCategories where category=" + category;
-		dbManager.ExecuteQuery(nameOfQuery);
+		dbManager.ExecuteQuery(nameOfQuery).Close();
 		
 		nameOfQuery = "Insert into SolvedCategories (category)";
 		nameOfQuery = nameOfQuery + " values (" + category + ")";
