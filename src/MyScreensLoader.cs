@@ -417,6 +417,7 @@ public class MyScreensLoader : MonoBehaviour {
     {
         ToastMessage.SetActive(true);
         ToastMessage.GetComponentInChildren<UILabel>().text = message;
+        StopAllCoroutines();
         StartCoroutine(AnimateToastMessage());
     }
 

@@ -386,6 +386,17 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner)
+		{
+			foreach (Coroutine c in coroutines)
+			{
+				if (c.owner == owner)
+				{
+					c.done = true;
+				}
+			}
+		}
+
 		internal static void Destroy(Object obj)
 		{
 			if (obj != null && !toDestroy.Contains(obj))

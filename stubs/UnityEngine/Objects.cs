@@ -298,6 +298,11 @@ namespace UnityEngine
 		{
 			return Engine.StartCoroutine(this, routine);
 		}
+
+		public void StopAllCoroutines()
+		{
+			Engine.StopCoroutines(this);
+		}
 	}
 
 	public enum Space
