@@ -75,9 +75,9 @@ public class MovementController : MonoBehaviour {
 
 	public void SetDirection(Vector3 vecTarget)
 	{
-		// Only a vector of exactly unit length is kept as a direction; anything else is taken as a
-		// point to head toward.
-		if(vecTarget.magnitude == 1f)
+		// Only a vector of unit length, within float rounding, is kept as a direction; anything
+		// else is taken as a point to head toward.
+		if(Mathf.Approximately(vecTarget.magnitude, 1f))
 		{
 			vecDirection = vecTarget;
 		}
