@@ -51,7 +51,7 @@ public class MyTapjoyManager : MonoBehaviour {
 	}
 	
 	public void ShowInterstitial(){
-		if (Placement_Interstitial.IsContentAvailable()){
+		if (Placement_Interstitial != null && Placement_Interstitial.IsContentAvailable()){
 			if(Placement_Interstitial.IsContentReady()){
 				Placement_Interstitial.ShowContent();
 			}else{
@@ -67,7 +67,7 @@ public class MyTapjoyManager : MonoBehaviour {
 	/// for videos started here.
 	/// </summary>
 	public void PlayVideo(){
-		if(Placement_Video.IsContentAvailable()){
+		if(Placement_Video != null && Placement_Video.IsContentAvailable()){
 			if(Placement_Video.IsContentReady()){
 				Placement_Video.ShowContent();
 				payVideo = true;
@@ -90,7 +90,8 @@ public class MyTapjoyManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A placement is created and requested only once. A non-null field skips both steps.
+	/// A placement is created and requested here only once. A non-null field skips both steps; the
+	/// video placement is requested again after each paid video.
 	/// </summary>
 	void RequestNoticePlacement(){
 		if(Placement_Notice == null)
@@ -161,12 +162,14 @@ public class MyTapjoyManager : MonoBehaviour {
 	}
 	
 	public void HandleVideoError(string status){
+		payVideo = false;
 		VideoAdManager.ShowVideo_TryAnother("tapjoy");
 	}
 	
 	public void HandleVideoComplete(){
 		if(payVideo){
 			VideoAdManager.giveCoinsForPlayingVideo();
+			Placement_Video.RequestContent();
 		}
 		payVideo = false;
 	}

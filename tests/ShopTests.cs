@@ -193,8 +193,17 @@ public class ShopTests
 			video.ShowVideo_TryAnother("adcolony");
 			video.ShowVideo_TryAnother("vungle");
 			InOrder(p, "[AdColony] ShowV4VC", "[Vungle] playAd", "[Tapjoy] ShowContent VideoPlacement");
-			Assert.Equal(coins + 60, Play.Coins);
+			p.Wait(0.1f);
+			Assert.Equal(coins + 90, Play.Coins);
+			video.ShowVideo_TryAnother("vungle"); // a second Tapjoy video
+			p.Wait(0.1f);
+			Assert.Equal(coins + 120, Play.Coins);
 			video.ShowVideo_TryAnother("tapjoy");
+			Assert.Equal(Localization.Get("AdColonyTryTomorrow"), Toast);
+		}
+		using (Play p = new Play(offline: true)) // Tapjoy never connects
+		{
+			Play.Find("VideoAdManager").GetComponent<MyVideoAdManager>().ShowVideo_TryAnother("vungle");
 			Assert.Equal(Localization.Get("AdColonyTryTomorrow"), Toast);
 		}
 	}

@@ -1,11 +1,12 @@
 // Stand-in for the Tapjoy Unity plugin (TapjoyUnity.Tapjoy, TapjoyUnity.TJPlacement).
-// A plain stand-in written from the game's calls (MyTapjoyManager). Connect succeeds in the next frame.
+// A plain stand-in written from the game's calls (MyTapjoyManager). Connect succeeds in the next
+// frame, or never when there is no internet.
 // The currency earned on the offer wall is what its server keeps for this phone: here the file
 // tapjoy.txt in the data folder (one whole number, 0 when missing), which a player may edit.
 // A requested placement has content at once and raises TJPlacement.OnContentReady.
-// No video is ever played: ShowContent only prints, so OnVideoStart, OnVideoError and
-// OnVideoComplete are never raised (raising them inside ShowContent would run before the
-// game's own code after ShowContent, a timing a real video never has).
+// ShowContent prints and uses the content up, until it is requested again; the content is a
+// video, which raises OnVideoStart and OnVideoComplete in the next frame, after the game's own
+// code that follows ShowContent. OnVideoError is never raised.
 // Events below that the stand-in never raises are kept because the game subscribes to them.
 #pragma warning disable 0067
 
@@ -46,20 +47,45 @@ namespace TapjoyUnity
 		public static void Connect()
 		{
 			UnityEngine.Debug.Log("[Tapjoy] Connect");
-			new UnityEngine.GameObject("Tapjoy").AddComponent<ConnectReply>();
+			if (UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable)
+			{
+				NextFrame(() =>
+				{
+					connected = true;
+					if (OnConnectSuccess != null)
+					{
+						OnConnectSuccess();
+					}
+				});
+			}
 		}
 
-		// Tapjoy's server answers after the scene's Start calls: here in the engine's next frame.
-		private class ConnectReply : UnityEngine.MonoBehaviour
+		// Tapjoy answers after the calling code has run: here in the engine's next frame.
+		internal static void NextFrame(Action reply)
 		{
+			new UnityEngine.GameObject("Tapjoy").AddComponent<Reply>().reply = reply;
+		}
+
+		private class Reply : UnityEngine.MonoBehaviour
+		{
+			internal Action reply;
+
 			void Update()
 			{
-				connected = true;
-				if (OnConnectSuccess != null)
-				{
-					OnConnectSuccess();
-				}
+				reply();
 				Destroy(gameObject);
+			}
+		}
+
+		internal static void PlayVideo()
+		{
+			if (OnVideoStart != null)
+			{
+				OnVideoStart();
+			}
+			if (OnVideoComplete != null)
+			{
+				OnVideoComplete();
 			}
 		}
 
@@ -131,6 +157,8 @@ namespace TapjoyUnity
 		public void ShowContent()
 		{
 			UnityEngine.Debug.Log("[Tapjoy] ShowContent " + name);
+			requested = false;
+			Tapjoy.NextFrame(Tapjoy.PlayVideo);
 		}
 	}
 }
