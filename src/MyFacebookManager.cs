@@ -34,12 +34,12 @@ public class MyFacebookManager : MonoBehaviour
 		if (! FB.IsInitialized)
 		{
 			Debug.Log("Facebook. if (!FB.IsInitialized)");
-			FacebookInitialize();
+			FB.Init(FacebookAppShareScreenshot, OnHideUnity);
 		}
 		else if (! FB.IsLoggedIn)
 		{
 			Debug.Log("Facebook. if (!FB.IsLoggedIn)");
-			FacebookLogin();
+			FB.Login("email", TakeScreenshot);
 		}
 		else
 		{
@@ -91,7 +91,10 @@ public class MyFacebookManager : MonoBehaviour
 
 	private void FacebookFeed(FBResult result)
 	{
-		FacebookFeed();
+		if (FB.IsLoggedIn)
+		{
+			FacebookFeed();
+		}
 	}
 
 	private void GiveCoinsForFacebookAppShare(FBResult response)
@@ -108,6 +111,14 @@ public class MyFacebookManager : MonoBehaviour
 		StartCoroutine(TakeScreenshot());
 	}
 	
+	private void TakeScreenshot(FBResult result)
+	{
+		if (FB.IsLoggedIn)
+		{
+			StartCoroutine(TakeScreenshot());
+		}
+	}
+	
 	IEnumerator TakeScreenshot()
 	{
 		yield return new WaitForEndOfFrame();
@@ -119,10 +130,11 @@ public class MyFacebookManager : MonoBehaviour
 		tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 		tex.Apply();
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy(tex);
 		
 		var wwwForm = new WWWForm();
 		wwwForm.AddBinaryData("image", screenshot, "InteractiveConsole.png");
-		wwwForm.AddField("message", "herp derp.  I did a thing!  Did I do this right?");
+		wwwForm.AddField("message", Localization.Get("AppDescription"));
 
 		FB.API("me/photos", Facebook.HttpMethod.POST, TakeScreenshotCallback, wwwForm);
 

@@ -168,25 +168,28 @@ public class ExtraTests
 	}
 
 	[Fact]
-	public void FacebookScreenshotIsPostedOnlyOnceLoggedIn()
+	public void FacebookScreenshotIsPostedOnceLoggedInWithTheAppsDescription()
 	{
 		using (Play p = new Play())
 		{
 			MyFacebookManager facebook = Play.Find("FacebookManager").GetComponent<MyFacebookManager>();
+			int coins = Play.Coins;
 			p.Lines.Clear();
 			facebook.FacebookAppShareScreenshot();
 			p.Wait(0.1f);
-			Assert.True(p.Printed("[Facebook] Init") && p.Printed("[Facebook] Login") && p.Printed("[Facebook] Feed"));
-			Assert.False(p.Printed("me/photos"));
+			Assert.True(p.Printed("[Facebook] Init") && p.Printed("[Facebook] Login") && p.Printed("[Facebook] API me/photos POST"));
+			Assert.False(p.Printed("[Facebook] Feed"));
+			Assert.Equal(coins, Play.Coins);
 			p.Lines.Clear();
 			facebook.FacebookAppShareScreenshot();
 			p.Wait(0.1f);
 			Assert.True(p.Printed("[Facebook] API me/photos POST"));
-			Assert.False(p.Printed("[Facebook] Feed"));
+			Assert.False(p.Printed("[Facebook] Login"));
 			p.Lines.Clear();
 			facebook.FacebookTakeScreenshot();
 			p.Wait(0.1f);
 			Assert.True(p.Printed("[Facebook] API me/photos POST") && p.Printed("image="));
+			Assert.True(p.Printed("message=" + Uri.EscapeDataString(Localization.Get("AppDescription"))));
 		}
 	}
 
