@@ -97,8 +97,8 @@ public class MyAdNetworkSelectManager : MonoBehaviour
 				
 		yield return webData;
 		
-		// On error the defaults match the field initialisers.
-		if(webData.error != null)
+		// On error, or a reply without the separator, the defaults match the field initialisers.
+		if(webData.error != null || !webData.text.Contains("|"))
 		{
 			SelectedAdNetworkForBanner 		= "admob";
 			SelectedAdNetworkForInterstitial	= "inmobi";

@@ -8,11 +8,16 @@ public class MyAdmobManager : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Each call builds a new BannerView, shown only once its AdLoaded event fires.
+	/// Each call destroys the previous BannerView and builds a new one, shown only once its AdLoaded
+	/// event fires.
 	/// </summary>
 	public void ShowBanner(MyBannerSizeEnum bannerSize)
 	{
 		string bannerUnitId = "YOUR_ADMOB_BANNER_UNIT_ID";
+		if (bannerView != null)
+		{
+			bannerView.Destroy();
+		}
 		// Empty matches no case and leaves bannerView as it was.
 		switch (bannerSize) 
 		{
@@ -43,6 +48,10 @@ public class MyAdmobManager : MonoBehaviour
 	public void ShowInterstitial()
 	{
 		string interstitialUnitId = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
+		if (interstitial != null)
+		{
+			interstitial.Destroy();
+		}
 
 		interstitial = new InterstitialAd(interstitialUnitId);
 		

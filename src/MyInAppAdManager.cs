@@ -17,6 +17,8 @@ public class MyInAppAdManager : MonoBehaviour
 
 	private void OnEnable()
 	{
+		// A request still in flight from an earlier enable is dropped.
+		StopAllCoroutines();
 		// Destroy children of IA ad button, if any.
 		DestroyInAppAdButtons();
 		

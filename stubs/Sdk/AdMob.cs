@@ -1,6 +1,6 @@
 // Stand-in for the AdMob Unity plugin (GoogleMobileAds.Api): banners and interstitials.
 // A plain stand-in written from the game's calls (MyAdmobManager). Every ad loads at once:
-// LoadAd prints the request and raises AdLoaded synchronously; Show prints the ad.
+// LoadAd prints the request and raises AdLoaded synchronously; Show and Destroy print the ad.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -73,6 +73,11 @@ namespace GoogleMobileAds.Api
 		{
 			UnityEngine.Debug.Log("[AdMob] Show banner " + unitId + " " + size + " " + position);
 		}
+
+		public void Destroy()
+		{
+			UnityEngine.Debug.Log("[AdMob] Destroy banner " + unitId + " " + size + " " + position);
+		}
 	}
 
 	public class InterstitialAd
@@ -105,6 +110,11 @@ namespace GoogleMobileAds.Api
 		public void Show()
 		{
 			UnityEngine.Debug.Log("[AdMob] Show interstitial " + unitId);
+		}
+
+		public void Destroy()
+		{
+			UnityEngine.Debug.Log("[AdMob] Destroy interstitial " + unitId);
 		}
 	}
 }
