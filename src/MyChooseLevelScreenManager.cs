@@ -73,7 +73,7 @@ public class MyChooseLevelScreenManager : MonoBehaviour {
 
 			GameObject ClonedGO=NGUITools.AddChild(GridGO, LevelButtonWithImage_Prefab);
 			ClonedGO.GetComponent<MyLevelButtonManager>().Image = sqliteDataReader["image1"].ToString().Replace(".png",string.Empty);
-			ClonedGO.name = (6000+levelNumber).ToString();
+			ClonedGO.name = (MyGameConstants.PREFIX_LEVEL_BUTTON_ID+levelNumber).ToString();
 			UIEventListener.Get(ClonedGO).onClick = LevelButtonOnClick;
 
 			if(MyDatabaseManager.VerifyIfSolvedLevelFromDB(categoryId, stageId, levelNumber)) {
@@ -98,7 +98,7 @@ public class MyChooseLevelScreenManager : MonoBehaviour {
 	void LevelButtonOnClick(GameObject ReceivedGO) {
 		GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundClick();
 
-		MyPlayerPrefsManager.saveLevelToPlay(int.Parse(ReceivedGO.name)-6000);
+		MyPlayerPrefsManager.saveLevelToPlay(int.Parse(ReceivedGO.name)-MyGameConstants.PREFIX_LEVEL_BUTTON_ID);
 
 		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenSpecificScreen(MyScreensEnum.PlayScreen);
 	}

@@ -83,7 +83,7 @@ public class MyChooseStageScreenManager : MonoBehaviour {
 
 			if(LevelsToUnlock<=numberOfSolvedLevels) {
 				GameObject ClonedGO = NGUITools.AddChild(GridGO, EnabledStageButton_Prefab);
-				ClonedGO.name=(5000+StageId).ToString();
+				ClonedGO.name=(MyGameConstants.PREFIX_STAGE_BUTTON_ID+StageId).ToString();
 				UIEventListener.Get(ClonedGO).onClick = StageButtonOnClick;
 				
 				ClonedGO.GetComponent<MyStageButtonManager>().StageText=Localization.Get("Stage")+" "+StageId;
@@ -102,7 +102,7 @@ public class MyChooseStageScreenManager : MonoBehaviour {
 			}
 			else {
 				GameObject ClonedGO = NGUITools.AddChild(GridGO, DisabledStageButton_Prefab);
-				ClonedGO.name=(5000+StageId).ToString();
+				ClonedGO.name=(MyGameConstants.PREFIX_STAGE_BUTTON_ID+StageId).ToString();
 				
 				ClonedGO.GetComponent<MyStageButtonManager>().StageText=Localization.Get("Stage")+" "+StageId;
 				ClonedGO.GetComponent<MyStageButtonManager>().StageProgressValue=0;
@@ -125,7 +125,7 @@ public class MyChooseStageScreenManager : MonoBehaviour {
 	void StageButtonOnClick(GameObject ReceivedGO) {
 		GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundClick();
 		
-		int StageNumber=int.Parse(ReceivedGO.name)-5000;
+		int StageNumber=int.Parse(ReceivedGO.name)-MyGameConstants.PREFIX_STAGE_BUTTON_ID;
 		MyPlayerPrefsManager.saveStageToPlay(StageNumber);
 		
 		GameObject.Find ("GameManager").GetComponent<MyScreensLoader> ().OpenSpecificScreen(MyScreensEnum.ChooseLevelScreen);

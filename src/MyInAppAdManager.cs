@@ -92,7 +92,7 @@ public class MyInAppAdManager : MonoBehaviour
 		for (int i = 0; i < adStringsLength; i++)
 		{
 			GameObject AdOrder = NGUITools.AddChild(Grid, LblAdOrder_Prefab);
-			AdOrder.name = (7000 + i).ToString();
+			AdOrder.name = (MyGameConstants.PREFIX_IP_APP_AD_ID + i).ToString();
 
 			MyInAppAdButtonManager adButtonManager = AdOrder.GetComponent<MyInAppAdButtonManager>();
 			adButtonManager.appOrder = (i + 1).ToString();

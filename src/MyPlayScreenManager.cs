@@ -150,12 +150,12 @@ public class MyPlayScreenManager : MonoBehaviour
 					QuestionManager.optionsInAnswer_IDs[i] = -1;
 					QuestionManager.optionsInAnswer_Texts[i] = string.Empty;
 					
-					int optionIndex = int.Parse(receivedButton.id) - 2000;
+					int optionIndex = int.Parse(receivedButton.id) - MyGameConstants.PREFIX_OPTION_ID;
 					
 					QuestionManager.options_answer_ids[optionIndex] = -1;
 					QuestionManager.options_states[optionIndex] = MyOptionStatesEnum.NONSELECTED;	
 
-					receivedButton.destinationWhenMove = (optionIndex+3000).ToString();
+					receivedButton.destinationWhenMove = (optionIndex+MyGameConstants.PREFIX_OPTION_BACK_ID).ToString();
 					receivedButton.state = MyOptionStatesEnum.NONSELECTED;
 					receivedButton.Move(moveSpeed);
 					
@@ -174,12 +174,12 @@ public class MyPlayScreenManager : MonoBehaviour
 					QuestionManager.optionsInAnswer_IDs[i] = int.Parse(receivedButton.id);
 					QuestionManager.optionsInAnswer_Texts[i] = receivedButton.text;
 					
-					int optionIndex = int.Parse(receivedButton.id) - 2000;
+					int optionIndex = int.Parse(receivedButton.id) - MyGameConstants.PREFIX_OPTION_ID;
 					
-					QuestionManager.options_answer_ids[optionIndex] = 1000 + i;
+					QuestionManager.options_answer_ids[optionIndex] = MyGameConstants.PREFIX_ANSWER_ID + i;
 					QuestionManager.options_states[optionIndex] = MyOptionStatesEnum.SELECTED;	
 					
-					receivedButton.destinationWhenMove = (1000+i).ToString();
+					receivedButton.destinationWhenMove = (MyGameConstants.PREFIX_ANSWER_ID+i).ToString();
 					receivedButton.state = MyOptionStatesEnum.SELECTED;
 					receivedButton.Move(moveSpeed);
 					
@@ -233,10 +233,10 @@ public class MyPlayScreenManager : MonoBehaviour
 		{
 			if(i < QuestionManager.optionsLength)
 			{
-				OptionBacks[i].name = (3000+i).ToString();
+				OptionBacks[i].name = (MyGameConstants.PREFIX_OPTION_BACK_ID+i).ToString();
 				TweenScale.Begin(OptionBacks[i], 0, new Vector3(1, 1, 1));
 				
-				OptionButtons[i].name = (2000+i).ToString();
+				OptionButtons[i].name = (MyGameConstants.PREFIX_OPTION_ID+i).ToString();
 				TweenTransform.Begin(OptionButtons[i], 0, OptionBacks[i].transform);
 				
 				UILabel buttonLabel = OptionButtons[i].GetComponentInChildren<UILabel>();
@@ -275,8 +275,8 @@ public class MyPlayScreenManager : MonoBehaviour
 				receivedButton.Move(moveSpeed/2);
 				yield return new WaitForSeconds((moveSpeed/3) + plusAlfaWaitTime);
 				
-				QuestionManager.optionsInAnswer_IDs[QuestionManager.options_answer_ids[i] - 1000] = int.Parse(receivedButton.name);
-				QuestionManager.optionsInAnswer_Texts[QuestionManager.options_answer_ids[i] - 1000] = receivedButton.text;
+				QuestionManager.optionsInAnswer_IDs[QuestionManager.options_answer_ids[i] - MyGameConstants.PREFIX_ANSWER_ID] = int.Parse(receivedButton.name);
+				QuestionManager.optionsInAnswer_Texts[QuestionManager.options_answer_ids[i] - MyGameConstants.PREFIX_ANSWER_ID] = receivedButton.text;
 			}
 			else if(QuestionManager.options_states[i] == MyOptionStatesEnum.HINT_REMOVE_LETTER)
 			{
@@ -370,7 +370,7 @@ public class MyPlayScreenManager : MonoBehaviour
 					if(newLine)
 					{
 						GameObject newButton = NGUITools.AddChild(tableAnswer, btn_answer_back);
-						newButton.name = (1000+id_temp).ToString();
+						newButton.name = (MyGameConstants.PREFIX_ANSWER_ID+id_temp).ToString();
 						newButton.transform.localScale = answerButtonSpaceAtEndOfLineScale;
 						newButton.SetActive(false);
 						id_temp++;
@@ -380,7 +380,7 @@ public class MyPlayScreenManager : MonoBehaviour
 					{
 						GameObject newButton = NGUITools.AddChild(tableAnswer, btn_answer_back);
 						newButton.transform.localScale = answerButtonSpaceScale;
-						newButton.name = (1000+id_temp).ToString();
+						newButton.name = (MyGameConstants.PREFIX_ANSWER_ID+id_temp).ToString();
 						newButton.SetActive(false);
 						id_temp++;
 					}
@@ -398,7 +398,7 @@ public class MyPlayScreenManager : MonoBehaviour
 					}
 					
 					GameObject newButton = NGUITools.AddChild(tableAnswer, btn_answer_back);
-					newButton.name = (1000+id_temp).ToString();
+					newButton.name = (MyGameConstants.PREFIX_ANSWER_ID+id_temp).ToString();
 					newButton.transform.localScale = answerButtonScale;
 					id_temp++;
 					numberOfShownLetters++;
@@ -417,7 +417,7 @@ public class MyPlayScreenManager : MonoBehaviour
 						if(newLine)
 						{
 							GameObject newButton = NGUITools.AddChild(tableAnswer, btn_answer_back);
-							newButton.name = (1000+id_temp).ToString();
+							newButton.name = (MyGameConstants.PREFIX_ANSWER_ID+id_temp).ToString();
 							newButton.transform.localScale = answerButtonSpaceAtEndOfLineScale;
 							newButton.SetActive(false);
 							id_temp++;
@@ -426,7 +426,7 @@ public class MyPlayScreenManager : MonoBehaviour
 						else
 						{
 							GameObject newButton = NGUITools.AddChild(tableAnswer, btn_answer_back);
-							newButton.name = (1000+id_temp).ToString();
+							newButton.name = (MyGameConstants.PREFIX_ANSWER_ID+id_temp).ToString();
 							newButton.transform.localScale = answerButtonSpaceScale;
 							newButton.SetActive(false);
 							id_temp++;
@@ -436,7 +436,7 @@ public class MyPlayScreenManager : MonoBehaviour
 					for(int w=0;w<numberOfLettersOfWord;w++)
 					{
 						GameObject newButton = NGUITools.AddChild(tableAnswer, btn_answer_back);
-						newButton.name = (1000+id_temp).ToString();
+						newButton.name = (MyGameConstants.PREFIX_ANSWER_ID+id_temp).ToString();
 						newButton.transform.localScale = answerButtonScale;
 						id_temp++;
 					}
@@ -597,16 +597,16 @@ public class MyPlayScreenManager : MonoBehaviour
 			{
 				if(QuestionManager.options_states[i] == MyOptionStatesEnum.NONSELECTED)
 				{
-					GameObject selectedButtonObject = GameObject.Find(pathOptions + "/" + (2000+i).ToString());
+					GameObject selectedButtonObject = GameObject.Find(pathOptions + "/" + (MyGameConstants.PREFIX_OPTION_ID+i).ToString());
 					MyOptionButton selectedButton = selectedButtonObject.GetComponentInChildren<MyOptionButton>();
 							
 					QuestionManager.optionsInAnswer_IDs[randomAnswerIndex] = int.Parse(selectedButton.id);
 					QuestionManager.optionsInAnswer_Texts[randomAnswerIndex] = selectedButton.text;
 					
 					QuestionManager.options_states[i] = MyOptionStatesEnum.HINT_SHOW_LETTER;
-					QuestionManager.options_answer_ids[i] = 1000 + randomAnswerIndex;
+					QuestionManager.options_answer_ids[i] = MyGameConstants.PREFIX_ANSWER_ID + randomAnswerIndex;
 										
-					selectedButton.destinationWhenMove = (1000+randomAnswerIndex).ToString();
+					selectedButton.destinationWhenMove = (MyGameConstants.PREFIX_ANSWER_ID+randomAnswerIndex).ToString();
 					selectedButton.Move(moveSpeed);
 					selectedButton.state = MyOptionStatesEnum.HINT_SHOW_LETTER;
 
@@ -616,21 +616,21 @@ public class MyPlayScreenManager : MonoBehaviour
 				}
 				else if(QuestionManager.options_states[i] == MyOptionStatesEnum.SELECTED)
 				{
-					GameObject selectedButtonObject = GameObject.Find(pathOptions + "/" + (2000+i).ToString());
+					GameObject selectedButtonObject = GameObject.Find(pathOptions + "/" + (MyGameConstants.PREFIX_OPTION_ID+i).ToString());
 					MyOptionButton selectedButton = selectedButtonObject.GetComponentInChildren<MyOptionButton>();
 					
-					int answerPosition = (int.Parse(selectedButton.destinationWhenMove) - 1000);
+					int answerPosition = (int.Parse(selectedButton.destinationWhenMove) - MyGameConstants.PREFIX_ANSWER_ID);
 					QuestionManager.optionsInAnswer_IDs[answerPosition] = -1;
 					QuestionManager.optionsInAnswer_Texts[answerPosition] = string.Empty;
 					
 					QuestionManager.options_states[i] = MyOptionStatesEnum.HINT_SHOW_LETTER;	
 					
-					QuestionManager.options_answer_ids[i] = 1000 + randomAnswerIndex;											
+					QuestionManager.options_answer_ids[i] = MyGameConstants.PREFIX_ANSWER_ID + randomAnswerIndex;											
 					QuestionManager.optionsInAnswer_IDs[randomAnswerIndex] = int.Parse(selectedButton.id);
 					QuestionManager.optionsInAnswer_Texts[randomAnswerIndex] = selectedButton.text;
 					
 					selectedButton.state = MyOptionStatesEnum.HINT_SHOW_LETTER;
-					selectedButton.destinationWhenMove = (1000+randomAnswerIndex).ToString();
+					selectedButton.destinationWhenMove = (MyGameConstants.PREFIX_ANSWER_ID+randomAnswerIndex).ToString();
 					selectedButton.Move(moveSpeed);
 
 					GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundShowLetterHint();
@@ -713,7 +713,7 @@ public class MyPlayScreenManager : MonoBehaviour
 					
 					if(QuestionManager.options_states[i] == MyOptionStatesEnum.SELECTED)
 					{
-						int optionIndex = QuestionManager.options_answer_ids[i] - 1000;
+						int optionIndex = QuestionManager.options_answer_ids[i] - MyGameConstants.PREFIX_ANSWER_ID;
 						QuestionManager.optionsInAnswer_IDs[optionIndex] = -1;
 						QuestionManager.optionsInAnswer_Texts[optionIndex] = string.Empty;
 					}
@@ -721,7 +721,7 @@ public class MyPlayScreenManager : MonoBehaviour
 					QuestionManager.options_states[i] = MyOptionStatesEnum.HINT_REMOVE_LETTER;
 					QuestionManager.options_answer_ids[i] = -1;
 
-					GameObject selectedButtonObject = GameObject.Find(pathOptions + "/" + (2000+i).ToString());
+					GameObject selectedButtonObject = GameObject.Find(pathOptions + "/" + (MyGameConstants.PREFIX_OPTION_ID+i).ToString());
 					
 					MyOptionButton selectedButton = selectedButtonObject.GetComponentInChildren<MyOptionButton>();
 					selectedButton.state = MyOptionStatesEnum.HINT_REMOVE_LETTER;

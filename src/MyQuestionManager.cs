@@ -140,7 +140,7 @@ public class MyQuestionManager : MonoBehaviour {
 		// empty text.
 		for (int i = 0; i < answerLength; i++) {
 			if (answerInString.Substring(i, 1).Equals(" ")) {
-				optionsInAnswer_IDs.Add(4000);
+				optionsInAnswer_IDs.Add(MyGameConstants.PREFIX_ANSWER_BLANK_SPACE_ID);
 				optionsInAnswer_Texts.Add(" ");
 			}
 			else {
@@ -177,8 +177,8 @@ public class MyQuestionManager : MonoBehaviour {
 					// A saved answer id minus 1000 gives the answer slot, and 2000 + i marks that
 					// slot as filled by option i through a hint. For example, id 1003 on option 5
 					// puts 2005 into slot 3.
-					optionsInAnswer_IDs[options_answer_ids[i] - 1000] = 2000 + i;
-					optionsInAnswer_Texts[options_answer_ids[i] - 1000] = optionsInString.Substring(i, 1);
+					optionsInAnswer_IDs[options_answer_ids[i] - MyGameConstants.PREFIX_ANSWER_ID] = MyGameConstants.PREFIX_OPTION_ID + i;
+					optionsInAnswer_Texts[options_answer_ids[i] - MyGameConstants.PREFIX_ANSWER_ID] = optionsInString.Substring(i, 1);
 				}
 			}
 		}
