@@ -78,9 +78,9 @@ public class MyCoinShopScreenManager : MonoBehaviour {
 		CoinPack3_PriceLabel.text=MyGameConstants.COIN_PACK3_DEFAULT_PRICE;
 		CoinPack4_PriceLabel.text=MyGameConstants.COIN_PACK4_DEFAULT_PRICE;
 		CoinPack5_PriceLabel.text=MyGameConstants.COIN_PACK5_DEFAULT_PRICE;
-		FacebookShareAppCoinLabel.text=250.ToString();
-		FacebookLikeUSCoinLabel.text=250.ToString();
-		RateAppCoinLabel.text=250.ToString();
+		FacebookShareAppCoinLabel.text=MyGameConstants.COIN_FACEBOOK_APP_SHARE.ToString();
+		FacebookLikeUSCoinLabel.text=MyGameConstants.COIN_FACEBOOK_LIKE_US.ToString();
+		RateAppCoinLabel.text=MyGameConstants.COIN_RATE_APP.ToString();
 	}
 
 	/// <summary>
@@ -344,9 +344,9 @@ public class MyCoinShopScreenManager : MonoBehaviour {
 		//if she has not liked yet, give coins!!
 		int CurrentCoins = MyPlayerPrefsManager.loadCoin ();
 		if(MyPlayerPrefsManager.loadIfLikedUsUsingFacebook()==0) {
-			MyPlayerPrefsManager.saveCoin (CurrentCoins + 250);
+			MyPlayerPrefsManager.saveCoin (CurrentCoins + MyGameConstants.COIN_FACEBOOK_LIKE_US);
 			if(TopBarCoinLabel!=null && TopBarCoinLabel.enabled) {
-				TopBarCoinLabel.text=(CurrentCoins+250).ToString();
+				TopBarCoinLabel.text=(CurrentCoins+MyGameConstants.COIN_FACEBOOK_LIKE_US).ToString();
 			}
 		}
 
@@ -393,9 +393,9 @@ public class MyCoinShopScreenManager : MonoBehaviour {
 			
 			//save that player has been given coins for rating 5 stars (we do not know for sure if she really did it, but she might...)
 			int CurrentCoins = MyPlayerPrefsManager.loadCoin ();
-			MyPlayerPrefsManager.saveCoin (CurrentCoins + 250);
+			MyPlayerPrefsManager.saveCoin (CurrentCoins + MyGameConstants.COIN_RATE_APP);
 			if(TopBarCoinLabel!=null && TopBarCoinLabel.enabled) {
-				TopBarCoinLabel.text=(CurrentCoins+250).ToString();
+				TopBarCoinLabel.text=(CurrentCoins+MyGameConstants.COIN_RATE_APP).ToString();
 			}
 			
 			MyPlayerPrefsManager.saveIfRateApp(1);

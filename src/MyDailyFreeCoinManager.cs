@@ -30,7 +30,7 @@ public class MyDailyFreeCoinManager : MonoBehaviour {
 		GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundDailyFreeCoin();
 	}
 		void Start(){
-		LabelFreeCoin.text ="+"+ 30.ToString();
+		LabelFreeCoin.text ="+"+ MyGameConstants.COIN_FREE_PER_DAY.ToString();
 		}
 		
 		void CloseButtonOnClick(GameObject receivedGO) {

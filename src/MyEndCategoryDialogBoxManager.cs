@@ -43,7 +43,7 @@ public class MyEndCategoryDialogBoxManager : MonoBehaviour {
 			
 			QuestionManager.SaveNewSolvedCategoryToDB();
 			
-			AmountOfReceivedCoins = 100;
+			AmountOfReceivedCoins = MyGameConstants.COIN_SOLVE_CATEGORY;
 			// The coins are stored before the animation runs, so the reward is kept even if the
 			// animation never finishes.
 			MyPlayerPrefsManager.saveCoin(MyPlayerPrefsManager.loadCoin() + AmountOfReceivedCoins);

@@ -41,7 +41,7 @@ public class MyEndLevelDialogBoxManager : MonoBehaviour {
 			QuestionManager.SaveNewSolvedLevelToDB();
 			
 			// 50 coins split into 10 per step gives 5 coin drops in CoinAnimation.
-			AmountOfReceivedCoins = 50;
+			AmountOfReceivedCoins = MyGameConstants.COIN_SOLVE_LEVEL;
 			MyPlayerPrefsManager.saveCoin(MyPlayerPrefsManager.loadCoin() + AmountOfReceivedCoins);
 
 		}else{

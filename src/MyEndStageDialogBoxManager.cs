@@ -41,7 +41,7 @@ public class MyEndStageDialogBoxManager : MonoBehaviour {
 			
 			QuestionManager.SaveNewSolvedStageToDB();
 			
-			AmountOfReceivedCoins = 100;
+			AmountOfReceivedCoins = MyGameConstants.COIN_SOLVE_STAGE;
 			MyPlayerPrefsManager.saveCoin(MyPlayerPrefsManager.loadCoin() + AmountOfReceivedCoins);
 			LabelCoin.text = AmountOfReceivedCoins.ToString();
 		}else{

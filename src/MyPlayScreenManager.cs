@@ -538,13 +538,13 @@ public class MyPlayScreenManager : MonoBehaviour
 		
 		int coins = MyPlayerPrefsManager.loadCoin();
 		
-		if(coins >= 200)
+		if(coins >= MyGameConstants.COIN_HINT_SHOW_LETTER)
 		{
 			bool executed = executeHintShowLetter_start();
 			
 			if(executed)
 			{
-				MyPlayerPrefsManager.saveCoin(coins-200);
+				MyPlayerPrefsManager.saveCoin(coins-MyGameConstants.COIN_HINT_SHOW_LETTER);
 				RefreshCoinText();
 				
 				QuestionManager.saveOptionsState();			
@@ -657,13 +657,13 @@ public class MyPlayScreenManager : MonoBehaviour
 		
 		int coins = MyPlayerPrefsManager.loadCoin();
 		
-		if(coins >= 50)
+		if(coins >= MyGameConstants.COIN_HINT_REMOVE_LETTER)
 		{
 			bool executed = executeHintRemoveLetter_start();
 			
 			if(executed)
 			{
-				MyPlayerPrefsManager.saveCoin(coins-50);
+				MyPlayerPrefsManager.saveCoin(coins-MyGameConstants.COIN_HINT_REMOVE_LETTER);
 				RefreshCoinText();
 				
 				QuestionManager.saveOptionsState();
@@ -748,9 +748,9 @@ public class MyPlayScreenManager : MonoBehaviour
 		
 		int coins = MyPlayerPrefsManager.loadCoin();
 		
-		if(coins >= 300)
+		if(coins >= MyGameConstants.COIN_HINT_SOLVE_QUESTION)
 		{	
-			MyPlayerPrefsManager.saveCoin(coins-300);
+			MyPlayerPrefsManager.saveCoin(coins-MyGameConstants.COIN_HINT_SOLVE_QUESTION);
 			RefreshCoinText();
 			
 			QuestionManager.saveSolveQuestionHint();

@@ -72,7 +72,7 @@ public class MyQuestionManager : MonoBehaviour {
 		optionsLength = optionsInString.Length;
 
 		// Baseline scale, kept unless a saved questionImageScale row overrides it below.
-		QuestionImageScale = 3.0f;
+		QuestionImageScale = MyGameConstants.INITIAL_QUESTION_SCALE;
 
 		reader.Close();
 		myDatabaseManager_QUESTION.CloseSqlConnection();

@@ -352,7 +352,7 @@ public class MyScreensLoader : MonoBehaviour {
                 AdNetworkSelectManager.ReloadBanner();
             }
         }
-        if (CountForInterstitial >= 45)
+        if (CountForInterstitial >= MyGameConstants.ADMOB_NUMBER_SCREENS_FOR_INTERSTITIAL)
         {
             MyPlayerPrefsManager.saveCountForInterstitial(1);
         }

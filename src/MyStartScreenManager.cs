@@ -117,7 +117,7 @@ public class MyStartScreenManager : MonoBehaviour {
 		// and the dialog.
 		if(auxDateTimeString.Equals(string.Empty)){  
 			//If user has not played game yet, is going to have coins.
-			MyPlayerPrefsManager.saveCoin(coins+30);
+			MyPlayerPrefsManager.saveCoin(coins+MyGameConstants.COIN_FREE_PER_DAY);
 			MyPlayerPrefsManager.saveLastFreeCoinDateTime(myDateTimeString);
 			return true;
 		}
@@ -125,7 +125,7 @@ public class MyStartScreenManager : MonoBehaviour {
 		auxDateTime2 = System.DateTime.ParseExact(auxDateTimeString, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
 
 		if(auxDateTime2.Date < myDateTime.Date){
-			MyPlayerPrefsManager.saveCoin(coins+30);
+			MyPlayerPrefsManager.saveCoin(coins+MyGameConstants.COIN_FREE_PER_DAY);
 			MyPlayerPrefsManager.saveLastFreeCoinDateTime(myDateTimeString);
 			return true;
 		}else if(auxDateTime2.Date > myDateTime.Date)

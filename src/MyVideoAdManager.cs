@@ -59,10 +59,10 @@ public class MyVideoAdManager : MonoBehaviour {
 	public void giveCoinsForPlayingVideo(){
 
 		int coins = MyPlayerPrefsManager.loadCoin();
-		MyPlayerPrefsManager.saveCoin(coins+30);
+		MyPlayerPrefsManager.saveCoin(coins+MyGameConstants.COIN_WATCH_VIDEO);
 		
 		if(TopBarCoinLabel != null && TopBarCoinLabel.enabled){
-			TopBarCoinLabel.text = (coins+30).ToString();
+			TopBarCoinLabel.text = (coins+MyGameConstants.COIN_WATCH_VIDEO).ToString();
 		}
 
 		int videoPlayTimes = MyPlayerPrefsManager.loadVideoPlayTimes();
@@ -106,7 +106,7 @@ public class MyVideoAdManager : MonoBehaviour {
 			return false;
 		}else{
 			int videoPlayTimes = MyPlayerPrefsManager.loadVideoPlayTimes();
-			if(videoPlayTimes < 5){
+			if(videoPlayTimes < MyGameConstants.MAX_VIDEO_PLAY_PER_DAY){
 				return true;
 			}else{
 				return false;
