@@ -122,7 +122,7 @@ public class MovementController : MonoBehaviour {
 
 		else if(bMoveToDirection)
 		{
-			MoveToDirection((Vector2)vecDirection);
+			MoveToDirection(vecDirection);
 		}
 
 		if(bLookAtTarget && null != objLookAtTarget)
@@ -131,7 +131,7 @@ public class MovementController : MonoBehaviour {
 		}
 		else if(bRotatetoDirection)
 		{
-			RotateObject((Vector3)vecMoveAmount);
+			RotateObject(vecMoveAmount);
 		}
 	}
 
@@ -227,7 +227,7 @@ public class MovementController : MonoBehaviour {
 			vecMoveAmount = (vecDirection.normalized * fMaxSpeed);
 		}
 		
-		gameObject.transform.Translate((Vector3)vecMoveAmount, Space.World);
+		gameObject.transform.Translate(vecMoveAmount, Space.World);
 
 	}
 
@@ -258,7 +258,7 @@ public class MovementController : MonoBehaviour {
 			vecMoveAmount.y = 0f;
 		}
 
-		gameObject.transform.Translate((Vector3)vecMoveAmount, Space.World);
+		gameObject.transform.Translate(vecMoveAmount, Space.World);
 	}
 	
 	private void RotateObject(Vector3 a_vecMoveAmount)

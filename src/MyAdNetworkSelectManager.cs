@@ -297,7 +297,7 @@ public class MyAdNetworkSelectManager : MonoBehaviour
 			   display.Call("getMetrics", displayMetricsObject); 
 			    
 			    int densityDpi = displayMetricsObject.Get<int>("densityDpi");
-				return (float)densityDpi;
+				return densityDpi;
 			}
 			else
 			{

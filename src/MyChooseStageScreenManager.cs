@@ -91,7 +91,7 @@ public class MyChooseStageScreenManager : MonoBehaviour {
 				int stageNumberOfLevels=MyDatabaseManager.LoadNumberOfLevelsFromDB(categoryId, StageId);
 				int stageNumberOfSolvedLevels=MyDatabaseManager.GetNumberOfSolvedLevelFromDB(categoryId, StageId);
 				
-				ClonedGO.GetComponent<MyStageButtonManager>().StageProgressValue=(float)(stageNumberOfSolvedLevels)/(float)stageNumberOfLevels;
+				ClonedGO.GetComponent<MyStageButtonManager>().StageProgressValue=(float)stageNumberOfSolvedLevels/stageNumberOfLevels;
 				ClonedGO.GetComponent<MyStageButtonManager>().StageProgressBarText=stageNumberOfSolvedLevels.ToString()+"/"+stageNumberOfLevels.ToString();
 				if(stageNumberOfSolvedLevels==stageNumberOfLevels) {
 					ClonedGO.GetComponent<MyStageButtonManager>().Solved=true; //show the green tick that appears behind the play button

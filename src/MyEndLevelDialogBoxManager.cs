@@ -83,7 +83,7 @@ public class MyEndLevelDialogBoxManager : MonoBehaviour {
 		
 			int numberOfCoinsPerIteration = 10;
 			int currentAmountOfCoin = MyPlayerPrefsManager.loadCoin() - AmountOfReceivedCoins;
-			int numberOfIterations = (int) AmountOfReceivedCoins / numberOfCoinsPerIteration;
+			int numberOfIterations = AmountOfReceivedCoins / numberOfCoinsPerIteration;
 			
 			// The pre-reward balance is shown before the animation starts, because the saved
 			// balance already includes the reward.
