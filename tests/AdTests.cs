@@ -1,5 +1,5 @@
-// Ads (job 15): banner space, networks from the server, banner reloads, interstitials, fallbacks;
-// and More games (job 16), the list of apps from the server.
+// Ads: banner space, networks from the server, banner reloads, interstitials, fallbacks;
+// and More games, the list of apps from the server.
 using System.Linq;
 using UnityEngine;
 using Xunit;

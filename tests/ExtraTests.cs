@@ -1,4 +1,4 @@
-// Language, share, and the public calls no button reaches in this configuration (jobs 17, 19, 22).
+// Language, share, and the public calls no button reaches in this configuration.
 using System;
 using System.IO;
 using System.Linq;

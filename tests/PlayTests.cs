@@ -1,4 +1,4 @@
-// The stage and level lists, playing a level, the end dialogs and the hints (jobs 4 to 9), each
+// The stage and level lists, playing a level, the end dialogs and the hints, each
 // run as the player runs the game: taps and the back key through the Play helper.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The coin shop (jobs 11 to 14): packs bought through the store stand-in, free coins, videos for
+// The coin shop: packs bought through the store stand-in, free coins, videos for
 // coins and Tapjoy's earned currency.
 using System;
 using System.Globalization;

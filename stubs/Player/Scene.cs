@@ -1,5 +1,5 @@
 // Stand-in for the game's Unity scene, which is not here: builds, in code, the object tree the
-// scripts expect (../shared/SCENE.md), wires every field the inspector would set, and loads it.
+// scripts expect, wires every field the inspector would set, and loads it.
 // The player and the tests share it, with the taps and the listing of what is on screen.
 using System;
 using System.Collections.Generic;
@@ -84,7 +84,7 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// Builds the whole tree of SCENE.md, with every field the scripts read.
+	/// Builds the whole object tree, with every field the scripts read.
 	/// </summary>
 	public static void Build()
 	{
