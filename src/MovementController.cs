@@ -267,9 +267,9 @@ public class MovementController : MonoBehaviour {
 		// speed 1, so it eases in rather than turning at a fixed rate.
 		float sign = Mathf.Sign(a_vecMoveAmount.x);
 
-		float vec = (sign) * Vector3.Angle(a_vecMoveAmount, Vector3.down);
+		float fAngle = (sign) * Vector3.Angle(a_vecMoveAmount, Vector3.down);
 
-		Vector3 tgFV = new Vector3(0f, 0f, vec);
+		Vector3 tgFV = new Vector3(0f, 0f, fAngle);
 		Quaternion tgQV = Quaternion.Euler(tgFV);
 		
 		gameObject.transform.rotation = Quaternion.Lerp (gameObject.transform.rotation, tgQV, Time.fixedDeltaTime * fRotateionSpeed);
@@ -282,9 +282,9 @@ public class MovementController : MonoBehaviour {
 
 
 
-		float vec = (sign) * Vector3.Angle(vecTargetPos - gameObject.transform.position, Vector3.down);
+		float fAngle = (sign) * Vector3.Angle(vecTargetPos - gameObject.transform.position, Vector3.down);
 
-		Vector3 tgFV = new Vector3(0f, 0f, vec);
+		Vector3 tgFV = new Vector3(0f, 0f, fAngle);
 		Quaternion tgQV = Quaternion.Euler(tgFV);
 		
 		gameObject.transform.rotation = Quaternion.Lerp (gameObject.transform.rotation, tgQV, Time.fixedDeltaTime * fRotateionSpeed );

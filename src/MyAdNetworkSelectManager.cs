@@ -106,9 +106,9 @@ public class MyAdNetworkSelectManager : MonoBehaviour
 		else
 		{
 			// Reply is read as "banner|interstitial" in lower case and needs at least two parts.
-			string[] temp1 = webData.text.ToLower().Split('|');
-			SelectedAdNetworkForBanner 		= temp1[0];
-			SelectedAdNetworkForInterstitial		= temp1[1];
+			string[] selectedAdNetworks = webData.text.ToLower().Split('|');
+			SelectedAdNetworkForBanner 		= selectedAdNetworks[0];
+			SelectedAdNetworkForInterstitial		= selectedAdNetworks[1];
 		}
 		
 		if(SelectedBannerSize != MyBannerSizeEnum.Empty)

@@ -99,7 +99,7 @@ public class MyStartScreenManager : MonoBehaviour {
 	/// </summary>
 	private bool verifyDailyFreeCoin(){
 		DateTime myDateTime;
-		DateTime auxDateTime2;
+		DateTime auxDateTime;
 		string myDateTimeString;
 		string auxDateTimeString;
 		// Saved values must parse with this exact format. If the format changes, ParseExact will
@@ -122,13 +122,13 @@ public class MyStartScreenManager : MonoBehaviour {
 			return true;
 		}
 
-		auxDateTime2 = System.DateTime.ParseExact(auxDateTimeString, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
+		auxDateTime = System.DateTime.ParseExact(auxDateTimeString, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
 
-		if(auxDateTime2.Date < myDateTime.Date){
+		if(auxDateTime.Date < myDateTime.Date){
 			MyPlayerPrefsManager.saveCoin(coins+MyGameConstants.COIN_FREE_PER_DAY);
 			MyPlayerPrefsManager.saveLastFreeCoinDateTime(myDateTimeString);
 			return true;
-		}else if(auxDateTime2.Date > myDateTime.Date)
+		}else if(auxDateTime.Date > myDateTime.Date)
 		{
 			// A stored day later than today (clock set back) only resets the stored date to now.
 			// No coins are given, and the next grant counts from today.

@@ -75,7 +75,7 @@ public class MyVideoAdManager : MonoBehaviour {
 	/// </summary>
 	public bool verifyIfPlayVideo(){
 		DateTime myDateTime;
-		DateTime auxDateTime2;
+		DateTime auxDateTime;
 		string myDateTimeString;
 		string auxDateTimeString;
 		var dateFormat = "MM-dd-yy hh:mm:ss";
@@ -92,13 +92,13 @@ public class MyVideoAdManager : MonoBehaviour {
 			return true;
 		}
 		
-		auxDateTime2 = System.DateTime.ParseExact(auxDateTimeString, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
+		auxDateTime = System.DateTime.ParseExact(auxDateTimeString, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
 		
-		if(auxDateTime2.Date < myDateTime.Date){
+		if(auxDateTime.Date < myDateTime.Date){
 			MyPlayerPrefsManager.saveVideoPlayTimes(0);
 			MyPlayerPrefsManager.saveLastVideoDateTime(myDateTimeString);
 			return true;
-		}else if(auxDateTime2.Date > myDateTime.Date)
+		}else if(auxDateTime.Date > myDateTime.Date)
 		{
 			// A stored day in the future resets the date but not the count, and this call is
 			// refused.
