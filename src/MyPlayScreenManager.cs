@@ -470,8 +470,7 @@ public class MyPlayScreenManager : MonoBehaviour
 		#region Image1
 		string path1 = texturesPath + QuestionManager.image1.Replace(".png", string.Empty);
 
-		Texture2D texture2D_1 = (Texture2D)Resources.Load(path1);
-		image1.GetComponent<UITexture>().mainTexture = texture2D_1;
+		image1.GetComponent<UITexture>().mainTexture = (Texture2D)Resources.Load(path1);
 		#endregion
 		
 		#region Image2
@@ -487,29 +486,25 @@ public class MyPlayScreenManager : MonoBehaviour
 				
 		if(!path2.Equals(texturesPath))
 		{
-			Texture2D texture2D_2 = (Texture2D)Resources.Load(path2);
-			image2.GetComponent<UITexture>().mainTexture = texture2D_2;
+			image2.GetComponent<UITexture>().mainTexture = (Texture2D)Resources.Load(path2);
 			image2.SetActive(true);
 			
 			#region Image3
 			if(!path3.Equals(texturesPath))
 			{		
-				Texture2D texture2D_3 = (Texture2D)Resources.Load(path3);
-				image3.GetComponent<UITexture>().mainTexture = texture2D_3;
+				image3.GetComponent<UITexture>().mainTexture = (Texture2D)Resources.Load(path3);
 				image3.SetActive(true);
 				
 				#region Image4
 				if(!path4.Equals(texturesPath))
 				{
-					Texture2D texture2D_4 = (Texture2D)Resources.Load(path4);
-					image4.GetComponent<UITexture>().mainTexture = texture2D_4;
+					image4.GetComponent<UITexture>().mainTexture = (Texture2D)Resources.Load(path4);
 					image4.SetActive(true);
 					
 					#region Image5
 					if(!path5.Equals(texturesPath))
 					{
-						Texture2D texture2D_5 = (Texture2D)Resources.Load(path5);
-						image5.GetComponent<UITexture>().mainTexture = texture2D_5;
+						image5.GetComponent<UITexture>().mainTexture = (Texture2D)Resources.Load(path5);
 						image5.SetActive(true);
 					}
 					#endregion
